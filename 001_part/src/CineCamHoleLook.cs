@@ -1,0 +1,22 @@
+/*
+ * Places the camera one unit from the hole along the normalized hit position and 0.7 units up,
+ * then aims it at the ball marker.
+ */
+using Cinemachine;
+using UnityEngine;
+
+public class CineCamHoleLook : CineCamBase
+{
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+
+        Vector3 m_pos = Vector3.zero;
+        Vector3 normal = m_golf.GetHole().transform.position;
+        Vector3 normalNorm = m_golf.m_hitPos.normalized;
+        m_pos = normal + normalNorm * 1.0f + Vector3.up * 0.7f;
+
+        m_vCam.LookAt = BallPosition.transform;
+        m_vCam.transform.position = m_pos;
+    }
+}

@@ -1,0 +1,26 @@
+/*
+ * Puts the camera 2.5 units behind the ball and 0.9 units up, cuts to it with no blend, and faces
+ * it at a point 0.9 above the ball, which gives a level view.
+ */
+using Cinemachine;
+using UnityEngine;
+
+public class CineCamStartLook : CineCamBase
+{
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+
+        Vector3 m_forward = m_golf.m_hitPos;
+        Transform m_ball = m_golf.GetBall().transform;
+
+        Vector3 ballPos = m_ball.position;
+        Vector3 backVec = -m_ball.forward * 2.5f;
+        Vector3 yVec = Vector3.up * 0.9f;
+        Vector3 newPos = ballPos + backVec + yVec;
+        m_vCam.transform.position = newPos;
+        m_CineBrain.m_DefaultBlend = new CinemachineBlendDefinition(CinemachineBlendDefinition.Style.Cut, 0.0f);
+
+        m_vCam.transform.LookAt(m_ball.position + Vector3.up * 0.9f);
+    }
+}

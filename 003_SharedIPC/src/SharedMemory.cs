@@ -1,0 +1,361 @@
+using System;
+using System.IO.MemoryMappedFiles;
+
+namespace SharedIPC
+{
+    [Serializable]
+    public class SharedMemory
+    {
+        const string memoryMapName = "SwingCamMemoryMap"; // SharedMemory identifier name
+        const int memoryMapSize = 57600; // SharedMemory 60 * 60 * 16;
+
+        static MemoryMappedFile memoryMappedFile;
+        static MemoryMappedViewAccessor accessor;
+        static MemoryMappedViewStream stream;
+        static SMData mySMData;
+
+        // for server
+        public static void InitializeServer()
+        {
+            try
+            {
+                memoryMappedFile = MemoryMappedFile.CreateOrOpen(memoryMapName, memoryMapSize);
+                accessor = memoryMappedFile.CreateViewAccessor();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        // for client
+        public static void InitializeClient()
+        {
+            try
+            {
+                memoryMappedFile = MemoryMappedFile.OpenExisting(memoryMapName);
+                stream = memoryMappedFile.CreateViewStream(0, memoryMapSize);
+                accessor = memoryMappedFile.CreateViewAccessor();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        public static void Deinitialize()
+        {
+            try
+            {
+                accessor?.Dispose();
+                stream?.Dispose();
+                memoryMappedFile?.Dispose();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// ball_info = 2 ; Ball flight data
+        /// format : 'int'  //  ball_flight
+        /// </summary>
+        public static int ReadBallFlight()
+        {
+            try
+            {
+                accessor.Read(0X0004, out SMData data);
+                return data.BallFlight;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// ball_info = 2 ; Ball flight data
+        /// format : 'double'  //  face_angle
+        /// </summary>
+        public static double ReadFaceAngle()
+        {
+            try
+            {
+                accessor.Read(0X0004, out SMData data);
+                return data.FaceAngle;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Swing_info = 3; HMD가 준비된 상태 (Default = 0, SwingWait = 1, SwingReady = 2, Swing = 3, SwingAnalyze = 4 SwingEnd = 5)
+        /// </summary>
+        public static void WriteSwingStatus(int data)
+        {
+            try
+            {
+                accessor.Write(0X0000, data);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        public static int ReadSwingStatus()
+        {
+            try
+            {
+                accessor.Read(0X0000, out int data);
+                return data;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// string paramName = "AIStatus"
+        /// ProtocolAIRun = 5,  //AIStatus else
+        /// server -> clients
+        /// </summary>
+        /// <param name="_isAI">1Byte</param>
+        public static void WriteIsAI(byte _isAI)
+        {
+            try
+            {
+                mySMData.aiStatus = _isAI;
+                accessor.Write(0X0004, ref mySMData);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        public static byte ReadIsAI()
+        {
+            try
+            {
+                accessor.Read(0X0004, out SMData data);
+                return data.aiStatus;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return 0;
+            }
+        }
+
+        /// <summary>
+        ///  string paramName = "isExit"
+        ///  ProtocolSetClubExit = 9, //isExit
+        ///  clients -> server
+        /// </summary>
+        /// <param name="_isExit">1Byte</param>
+        public static void WriteIsExit(byte _isExit)
+        {
+            try
+            {
+                mySMData.isExit = _isExit;
+                accessor.Write(0X0004, ref mySMData);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        public static byte ReadIsExit()
+        {
+            try
+            {
+                accessor.Read(0X0004, out SMData data);
+                return data.isExit;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// string paramName = "selectClub"
+        /// ProtocolSelectClub = 5,  //selectClub else
+        /// clients -> server
+        /// 0:none 1:driver 2:woodclub 3:7iron 4:pw 5:none
+        /// </summary>
+        /// <param name="_selectClub">1Byte</param>
+        public static void WriteSelectClub(byte _selectClub)
+        {
+            try
+            {
+                mySMData.selectClub = _selectClub;
+                accessor.Write(0X0004, ref mySMData);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        public static byte ReadSelectClub()
+        {
+            try
+            {
+                accessor.Read(0X0004, out SMData data);
+                return data.selectClub;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// string paramName = " => isReadyForNextState"
+        /// ProtocolSetReady = 5,  // isReadyForNextState else
+        /// 0:none 1: clients readyforstart, 2:error
+        /// </summary>
+        /// <param name="_isReadyForNextState">1Byte</param>
+        public static void WriteIsReadyForNextState(byte _isReadyForNextState)
+        {
+            try
+            {
+                mySMData.isReadyForNextState = _isReadyForNextState;
+                accessor.Write(0X0004, ref mySMData);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        public static byte ReadIsReadyForNextState()
+        {
+            try
+            {
+                accessor.Read(0X0004, out SMData data);
+                return data.isReadyForNextState;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return 0;
+            }
+        }
+        /// <summary>
+        /// ProtocolShortGameRange = 5,  // shortGameRange else
+        /// 0:none, 1:20yd, 2:40yd
+        /// </summary>
+        /// <param name="_shortGameRange">4Byte</param>
+        public static void WriteShortGameRange(int _shortGameRange)
+        {
+            try
+            {
+                mySMData.shortGameRange = _shortGameRange;
+                accessor.Write(0X0004, ref mySMData);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// ProtocolShortGameRange = 5,  // shortGameRange else
+        /// 0:none, 1:20yd, 2:40yd
+        /// </summary>
+        public static int ReadShortGameRange()
+        {
+            try
+            {
+                accessor.Read(0X0004, out SMData data);
+                return data.shortGameRange;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// ProtocolShortGameIndex = 5,  // shortGameIndex else
+        /// 0:none, 1:0'~'20' 2:'~'40', 3:'~'60' 
+        /// </summary>
+        /// <param name="_shortGameIndex">4Byte</param>
+        public static void WriteShortGameIndex(int _shortGameIndex)
+        {
+            try
+            {
+                mySMData.shortGameIndex = _shortGameIndex;
+                accessor.Write(0X0004, ref mySMData);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// ProtocolShortGameIndex = 5,  // shortGameIndex else
+        /// 0:none, 1:0'~'20' 2:'~'40', 3:'~'60' 
+        /// </summary>
+        public static int ReadShortGameIndex()
+        {
+            try
+            {
+                accessor.Read(0X0004, out SMData data);
+                return data.shortGameIndex;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return 0;
+            }
+        }
+
+        // 2D
+        private static double[] TwoToOne(double[,] arr)
+        {
+            int cols2D = arr.GetLength(0);
+            int rows2D = arr.GetLength(1);
+            double[] arr1D = new double[cols2D * rows2D];
+
+            for (int i = 0; i < cols2D; i++)
+            {
+                for (int j = 0; j < rows2D; j++)
+                {
+                    arr1D[i * rows2D + j] = arr[i, j];
+                }
+            }
+
+            return arr1D;
+        }
+
+        private static double[,] OneToTwo(double[] arr, int rows, int cols)
+        {
+            double[,] arr2D = new double[rows, cols];
+
+            for (int i = 0; i < rows; i++)
+            {
+                for (int j = 0; j < cols; j++)
+                {
+                    arr2D[i, j] = arr[i * cols + j];
+                }
+            }
+            return arr2D;
+        }
+    }
+}
