@@ -133,7 +133,7 @@ namespace SharedIPC
             try
             {
                 mySMData.aiStatus = _isAI;
-                accessor.Write(0X0004, ref mySMData);
+                WriteData();
             }
             catch (Exception ex)
             {
@@ -166,7 +166,7 @@ namespace SharedIPC
             try
             {
                 mySMData.isExit = _isExit;
-                accessor.Write(0X0004, ref mySMData);
+                WriteData();
             }
             catch (Exception ex)
             {
@@ -200,7 +200,7 @@ namespace SharedIPC
             try
             {
                 mySMData.selectClub = _selectClub;
-                accessor.Write(0X0004, ref mySMData);
+                WriteData();
             }
             catch (Exception ex)
             {
@@ -233,7 +233,7 @@ namespace SharedIPC
             try
             {
                 mySMData.isReadyForNextState = _isReadyForNextState;
-                accessor.Write(0X0004, ref mySMData);
+                WriteData();
             }
             catch (Exception ex)
             {
@@ -264,7 +264,7 @@ namespace SharedIPC
             try
             {
                 mySMData.shortGameRange = _shortGameRange;
-                accessor.Write(0X0004, ref mySMData);
+                WriteData();
             }
             catch (Exception ex)
             {
@@ -300,7 +300,7 @@ namespace SharedIPC
             try
             {
                 mySMData.shortGameIndex = _shortGameIndex;
-                accessor.Write(0X0004, ref mySMData);
+                WriteData();
             }
             catch (Exception ex)
             {
@@ -323,6 +323,66 @@ namespace SharedIPC
             {
                 Console.WriteLine(ex.Message);
                 return 0;
+            }
+        }
+
+        /// <summary>
+        /// ballPosition as rows of x, y, z with the carry index
+        /// </summary>
+        public static unsafe (double[,], int) ReadBallData()
+        {
+            try
+            {
+                accessor.Read(0X0004, out SMData data);
+                double[] arr = new double[6600];
+                for (int i = 0; i < arr.Length; i++)
+                {
+                    arr[i] = data.ballPosition[i];
+                }
+                return (OneToTwo(arr, arr.Length / 3, 3), data.carryIndx);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return (new double[0, 3], 0);
+            }
+        }
+
+        /// <summary>
+        /// luanchData in E_LAUNCHDATA order, then FaceAngle
+        /// </summary>
+        public static unsafe double[] ReadLaunchData()
+        {
+            try
+            {
+                accessor.Read(0X0004, out SMData data);
+                double[] result = new double[7];
+                for (int i = 0; i < 6; i++)
+                {
+                    result[i] = data.luanchData[i];
+                }
+                result[6] = data.FaceAngle;
+                return result;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return new double[7];
+            }
+        }
+
+        // Copies mySMData into the block through a pointer: Mono's JIT cannot pass a struct this large by value.
+        private static unsafe void WriteData()
+        {
+            byte* ptr = null;
+            accessor.SafeMemoryMappedViewHandle.AcquirePointer(ref ptr);
+            try
+            {
+                *(SMData*)(ptr + accessor.PointerOffset + 0X0004) = mySMData;
+            }
+            finally
+            {
+                accessor.SafeMemoryMappedViewHandle.ReleasePointer();
             }
         }
 
