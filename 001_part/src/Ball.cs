@@ -1,7 +1,6 @@
 using Cinemachine;
 using UnityEngine;
 using UnityEngine.Events;
-using static UnityEngine.ParticleSystem;
 
 public class Ball : MonoBehaviour
 {
@@ -25,10 +24,10 @@ public class Ball : MonoBehaviour
 
    
 
-    public void StartBall()
+    public void StartBall(Vector3 s, Vector3 a)
     {
-
-
+        IsMove = true;
+        SetLandData(rb, s, a);
         m_bPhysicMove = true;
 
     }
@@ -59,7 +58,10 @@ public class Ball : MonoBehaviour
     
     protected virtual void FixedUpdate()
     {
-   
+        if (!IsMove)
+            return;
+        m_fLaunchTime += Time.deltaTime;
+        CheckStop();
     }
     private int stay_count = 0;
    public float simulate_high = 0 ;

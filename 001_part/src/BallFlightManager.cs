@@ -1,10 +1,8 @@
 using Newtonsoft.Json;
-using SP.Tools;
 using System;
-using Unity.Profiling;
 using UnityEngine;
+using NetworkManager.Resource;
 using UnityEngine.SceneManagement;
-using static IPCManager;
 
 public class BallFlightManager : Singleton<BallFlightManager>
 {
@@ -121,6 +119,78 @@ public class BallFlightManager : Singleton<BallFlightManager>
         /* z위치(m) */
         public double m_dBallPositionZ;
     };
+
+    private static readonly string[] GREEN_HARDNESS = { "Soft", "Normal", "Hard" };
+
+    private stLPBT_OUTPUT2 m_output;
+    private int m_PathCount;
+
+    /// <summary>
+    /// data: direction, launch angle, speed (m/s), side spin, back spin, rifle spin; the rest comes from the option data.
+    /// </summary>
+    public bool CreateTrajectory(double[] data, IntegratedOptionData option)
+    {
+        stLPBT_INPUT2 input = new stLPBT_INPUT2();
+        input.m_dLaunchDirection = data[0];
+        input.m_dLaunchAngle = data[1];
+        input.m_dBallVel = data[2];
+        input.m_dSideSpin = data[3];
+        input.m_dBackSpin = data[4];
+        input.m_dRifleSpin = data[5];
+        input.m_dWindSpeed = option.WindSpeed;
+        input.m_dWindDirection = option.WindDirection;
+        input.m_dTemperature = option.Temperature;
+        input.m_dHumidRate = option.Humidity;
+        input.m_dAltitude = option.Altitude;
+        input.m_dGreenHardness = Array.IndexOf(GREEN_HARDNESS, option.GreenHardnessType) + 1;
+        input.m_dGreenSpeed = option.GreenSpeed;
+        input.m_dReserved = new double[10];
+        // CLUB TYPE 1: on the tee, 2: putt, 3: from the ground
+        input.m_dReserved[0] = option.ShotTypeInt == 0 ? 1 : option.ShotType == "Putter" ? 2 : 3;
+
+        stLPBT_OUTPUT2 output = new stLPBT_OUTPUT2();
+        output.m_arrdBallPosition = new double[1300, 3];
+        output.m_arrdBallSpin = new double[1300, 3];
+        output.m_arrdBallPosition_Run = new double[25200, 3];
+        if (LPBT_BALL_TRAJECTORY(ref input, ref output) != 0)
+            return false;
+
+        m_output = output;
+        m_PathCount = output.m_iIndex_Carry + output.m_iIndex_Roll_Stop;
+        return true;
+    }
+
+    public int GetTrajectoryCount()
+    {
+        return m_PathCount;
+    }
+
+    public int GetLandIndex()
+    {
+        return m_output.m_iIndex_Carry;
+    }
+
+    public double GetApexHeight()
+    {
+        return m_output.m_dApexHeight;
+    }
+
+    public int GetApexIndex()
+    {
+        return m_output.m_iIndex_Apex;
+    }
+
+    /// <summary>
+    /// The flight up to the carry index, then the bounce and roll points, in Unity's axes.
+    /// </summary>
+    public Vector3 GetBallPath(int index)
+    {
+        index = Math.Max(0, Math.Min(index, m_PathCount - 1));
+        int carry = m_output.m_iIndex_Carry;
+        double[,] arr = index < carry ? m_output.m_arrdBallPosition : m_output.m_arrdBallPosition_Run;
+        int i = index < carry ? index : index - carry;
+        return new Vector3((float)arr[i, 0], (float)arr[i, 2], (float)arr[i, 1]);
+    }
 
     private int LP_BALL_ROLL(ref stLPBT_Run_Info pstRunInfo, ref stLPBT_OUTPUT2 pstOutputParam)
     {

@@ -1,4 +1,3 @@
-using SP.Tools;
 using UnityEngine;
 
 

@@ -1,4 +1,3 @@
-using MsgInfo;
 using UnityEngine;
 using NetworkManager.Resource;
 public class ClientManager

@@ -28,6 +28,9 @@ public enum ENUM_SWING_STATUS
     WAIT,   //기다림. 초기에는 항상 이 상태
     READY,  //준비됨. 레디 모션 시작
     SHOT,   //샷발사. 샷했으니 
+    SWING_READY,
+    SWING_BALL_FLIGHT_DONE,
+    SWING_UPDATE_DONE,
 };
 
 /// <summary>

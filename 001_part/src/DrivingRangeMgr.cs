@@ -126,7 +126,7 @@ public class DrivingRangeMgr : GolfMgr
     {
         if (m_eGStatus == ENUM_GAMESTATUS.LAUNCH) return;
 
-        if (!Singleton<FlightManager>.Instance.CreateTrajectory(data, option)) return;
+        if (!Singleton<BallFlightManager>.Instance.CreateTrajectory(data, option)) return;
 
 
         club_type = (byte)option.ShotTypeInt;
@@ -143,10 +143,10 @@ public class DrivingRangeMgr : GolfMgr
 
         Debug.Log(UseFul.GetNowDay("yyyy-MM-dd HH:mm:ss") + " _Launch_ball - Speed:" + data[2].ToString() + " -  UNIT_TYPE:" + option.GetDataUnit(E_STRING_TO_DATA.TotalDistance).ToString());
 
-        m_PathLength = Singleton<FlightManager>.Instance.GetTrajectoryCount();
-        m_LandingIndex = Singleton<FlightManager>.Instance.GetLandIndex();
-        m_Apax = Singleton<FlightManager>.Instance.GetApexHeight();
-        m_ApaxIndex = Singleton<FlightManager>.Instance.GetApexIndex();
+        m_PathLength = Singleton<BallFlightManager>.Instance.GetTrajectoryCount();
+        m_LandingIndex = Singleton<BallFlightManager>.Instance.GetLandIndex();
+        m_Apax = Singleton<BallFlightManager>.Instance.GetApexHeight();
+        m_ApaxIndex = Singleton<BallFlightManager>.Instance.GetApexIndex();
 
         UI_DrivingRange.Instance.Launch_UI(data);
 
@@ -191,12 +191,12 @@ public class DrivingRangeMgr : GolfMgr
         od.Altitude = 400;
         od.ShotType = "Iron";
 
-        Singleton<FlightManager>.Instance.CreateTrajectory(data, od);
+        Singleton<BallFlightManager>.Instance.CreateTrajectory(data, od);
 
-        m_PathLength = Singleton<FlightManager>.Instance.GetTrajectoryCount();
-        m_LandingIndex = Singleton<FlightManager>.Instance.GetLandIndex();
-        m_Apax = Singleton<FlightManager>.Instance.GetApexHeight();
-        m_ApaxIndex = Singleton<FlightManager>.Instance.GetApexIndex();
+        m_PathLength = Singleton<BallFlightManager>.Instance.GetTrajectoryCount();
+        m_LandingIndex = Singleton<BallFlightManager>.Instance.GetLandIndex();
+        m_Apax = Singleton<BallFlightManager>.Instance.GetApexHeight();
+        m_ApaxIndex = Singleton<BallFlightManager>.Instance.GetApexIndex();
 
         UI_DrivingRange.Instance.Launch_UI(data);
 
@@ -241,7 +241,7 @@ public class DrivingRangeMgr : GolfMgr
     private E_CAM_TYPE CheckLaunchView(float angle, float apex)
     {
         cam_type = E_CAM_TYPE.E_START_LOOK;
-        Vector3 SlowPos = Singleton<FlightManager>.Instance.GetBallPath(m_LandingIndex);
+        Vector3 SlowPos = Singleton<BallFlightManager>.Instance.GetBallPath(m_LandingIndex);
 
         float distance = UseFul.GetFlatDistance(m_startPos, SlowPos);
 
@@ -271,7 +271,7 @@ public class DrivingRangeMgr : GolfMgr
             {
                 isFirstApax = true;
 
-                Vector3 data = Singleton<FlightManager>.Instance.GetBallPath(m_ApaxIndex);
+                Vector3 data = Singleton<BallFlightManager>.Instance.GetBallPath(m_ApaxIndex);
 
                 UI_DrivingRange.Instance.ShowApaxPoint(data, (float)m_Apax, cam_type);
 
@@ -285,7 +285,7 @@ public class DrivingRangeMgr : GolfMgr
             return;
         }
 
-        Vector3 path = Singleton<FlightManager>.Instance.GetBallPath(m_PathCount);
+        Vector3 path = Singleton<BallFlightManager>.Instance.GetBallPath(m_PathCount);
         this.m_ball.transform.position = path;
         path.y = 0.01f;
         var p = m_PathCount == 0 ? 1 : m_PathCount / 2 + 1;
@@ -305,9 +305,9 @@ public class DrivingRangeMgr : GolfMgr
             }
         }
 
-        double x = Singleton<FlightManager>.Instance.GetBallPath(m_PathCount).x;
-        double z = Singleton<FlightManager>.Instance.GetBallPath(m_PathCount).z;
-        float y = Singleton<FlightManager>.Instance.GetBallPath(m_PathCount).y;
+        double x = Singleton<BallFlightManager>.Instance.GetBallPath(m_PathCount).x;
+        double z = Singleton<BallFlightManager>.Instance.GetBallPath(m_PathCount).z;
+        float y = Singleton<BallFlightManager>.Instance.GetBallPath(m_PathCount).y;
 
         double dist = UseFul.GetDistance(x, z);
         m_LastTotalDist = dist;

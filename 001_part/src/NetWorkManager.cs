@@ -160,7 +160,7 @@ public class NetWorkManager : MonoBehaviour
                     dd[4] = double.Parse(e_BackSpin);
                     dd[5] = double.Parse(e_RifleSpin);
                        int i = int.Parse( e_ShotType);
-                    E_UNIT_TYPE type = (str_Unit == "mph") ? E_UNIT_TYPE.MPH : E_UNIT_TYPE.M;
+                    E_UNIT_TYPES type = (str_Unit == "mph") ? E_UNIT_TYPES.MilesPerHour : E_UNIT_TYPES.MeterPerSecond;
                     m_golf.Launch_ball(dd, i, type);
                     break;
                 case "SetClubData":
@@ -240,7 +240,7 @@ public class NetWorkManager : MonoBehaviour
                     dd[4] = double.Parse(e_BackSpin);
                     dd[5] = double.Parse(e_RifleSpin);
                     int i = int.Parse(e_ShotType );
-                    E_UNIT_TYPE type = (str_Unit == "mph") ? E_UNIT_TYPE.MPH: E_UNIT_TYPE.M;
+                    E_UNIT_TYPES type = (str_Unit == "mph") ? E_UNIT_TYPES.MilesPerHour : E_UNIT_TYPES.MeterPerSecond;
                     m_golf.Launch_ball(dd, i, type);
                     break;
                 case "SetClubData":

@@ -98,7 +98,7 @@ public class SensorData : MonoBehaviour
     public E_FLIGHT GetBallFlight()
     {
         int idx = SharedIPC.SharedMemory.ReadBallFlight();
-        if (idx >= (int)E_FLIGHT.MAX) idx = 0;
+        if (idx >= (int)E_FLIGHT.NUM) idx = 0;
         if (idx < 0) idx = 0;
         return (E_FLIGHT)idx;
     }

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static UnityEngine.GraphicsBuffer;
 public class SensorPhysic : MonoBehaviour, ICallback
 {
     private SensorBall m_ball;

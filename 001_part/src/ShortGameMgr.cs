@@ -4,16 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-public enum E_SHORT_DIST
-{
-    NONE = 0,
-    M_10 = 10,
-    M_20 = 20, 
-    M_30 = 30,
-    M_40 = 40,
-    M_50 = 50,
-    NUM = 60 
-}
 public class ShortGameMgr : GolfMgr,ICallback
 {
     public delegate void dg_predict();
@@ -198,6 +188,7 @@ public class ShortGameMgr : GolfMgr,ICallback
         ShortGameUI.Instance.Launch_UI( true);
 
         CreateTail();
+        m_sBall.StartBall(Ball.SphereToVector(v.z, v.x, v.y), new Vector3(back_spin, 0, side_spin));
 
         Debug.Log("Launch: " + v + "  BSpin:" + back_spin + "   SSpin:" + side_spin );
         
@@ -307,7 +298,7 @@ public class ShortGameMgr : GolfMgr,ICallback
 
 
         CinemachinManager.Instance.Return_Cam();
-        StartShot(E_SHORT_DIST.NONE);
+        StartShot(dist_index);
     } 
     protected void LoadFile(E_SHORT_DIST dist)
     {

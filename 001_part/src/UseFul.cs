@@ -11,7 +11,6 @@ using UnityEngine.UI;
 using System;
 using System.Text.RegularExpressions;
 using System.Linq;
-using Cinemachine.Utility;
 using TMPro;
 
 #pragma warning disable 168, 109, 114, 108, 402
@@ -377,7 +376,7 @@ public class UseFul
     /// <summary>
     /// 단위타입에 맞게 변환하여 반환한다.
     /// </summary>
-    public static string GetUnit(E_UNIT type, double v, int Decimal = 1)
+    public static string GetUnit(E_UNIT type, double v = 0, int Decimal = 1)
     {
         string ret = "";
 
