@@ -128,6 +128,7 @@ public class SensorPhysic : MonoBehaviour, ICallback
     }
     protected virtual void Update()
     {
+        EditKey();
     }
 
     protected virtual void EditKey()

@@ -61,7 +61,7 @@ public class ShortGameUI : UImgr
     public override void Set_Ready()
     {
         base.Set_Ready();
-        if (m_IsAnalyzer && DrivingMgr.Instance.GetGameStatus() == ENUM_GAMESTATUS.STANDBY)
+        if (m_IsAnalyzer && ShortGameMgr.Instance.GetGameStatus() == ENUM_GAMESTATUS.STANDBY)
         {
             m_IsAnalyzer = false;
         }
@@ -76,6 +76,8 @@ public class ShortGameUI : UImgr
         {
             Vector3 ballPos = ShortGameMgr.Instance.GetBall().transform.position;
             Vector3 holePos = ShortGameMgr.Instance.GetHole().transform.position;
+            m_text[(int)E_text.E_hole_dist].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.TotalDistance), UseFul.GetFlatDistance(ballPos, holePos));
+            m_text[(int)E_text.E_hole_height].text = UseFul.GetUnit(E_UNIT.E_Meter, holePos.y - ballPos.y);
         }
     }
 

@@ -351,8 +351,10 @@ namespace UnityEngine
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static bool HasQuit { get; private set; }
 
+        /// <summary>Ends the running scene, as closing the player does, and clears everything for the next one.</summary>
         public static void Reset()
         {
+            if (!HasQuit) Broadcast("OnApplicationQuit");
             foreach (var g in s_objects.ToArray()) g.m_destroyed = true;
             s_objects.Clear();
             s_coroutines.Clear();
