@@ -189,6 +189,7 @@ public class ShortGameMgr : GolfMgr,ICallback
 
         CreateTail();
         m_sBall.StartBall(Ball.SphereToVector(v.z, v.x, v.y), new Vector3(back_spin, 0, side_spin));
+        CallBack();
 
         Debug.Log("Launch: " + v + "  BSpin:" + back_spin + "   SSpin:" + side_spin );
         

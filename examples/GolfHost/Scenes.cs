@@ -158,6 +158,8 @@ namespace GolfHost
             Make(ui + "/BallFlight", typeof(UI_BallFlight));
             Make(ui + "/SpeedApex", typeof(UI_SpeedApex));
             Make(ui + "/TargetOption", typeof(UI_TargetOption));
+            foreach (string grade in new[] { "Perpect", "Excellent", "Great", "GoodJob" })
+                Make(ui + "/ShotResult/" + grade).SetActive(false);
             Make(ui + "/ShotResult", typeof(UI_GradeResult));
             Make(ui + "/TargetLabel", typeof(CanvasOnTarget)).GetComponent<CanvasOnTarget>().m_target = Make("Target").transform;
             var rt = new RenderTexture(512, 512, 0);

@@ -355,7 +355,11 @@ namespace UnityEngine
         public static void Reset()
         {
             if (!HasQuit) Broadcast("OnApplicationQuit");
-            foreach (var g in s_objects.ToArray()) g.m_destroyed = true;
+            foreach (var g in s_objects.ToArray())
+            {
+                g.m_destroyed = true;
+                foreach (var c in g.m_components) c.m_destroyed = true;
+            }
             s_objects.Clear();
             s_coroutines.Clear();
             s_prefabs.Clear();
