@@ -94,7 +94,6 @@ namespace UnityEngine
         {
             return EngineHost.Subtree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.m_components).OfType<T>().ToArray();
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SendMessage(string methodName, object value = null)
         {
@@ -143,7 +142,6 @@ namespace UnityEngine
             get { return m_enabled; }
             set { m_enabled = value; if (gameObject != null) EngineHost.Refresh(gameObject); }
         }
-        public bool isActiveAndEnabled => m_live;
     }
 
     public class MonoBehaviour : Behaviour
@@ -174,7 +172,7 @@ namespace UnityEngine
         internal bool m_done;
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Vector3 m_localPosition;
         Quaternion m_localRotation = Quaternion.identity;
@@ -210,7 +208,6 @@ namespace UnityEngine
         public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
         public int childCount => m_children.Count;
         public Transform GetChild(int index) { return m_children[index]; }
-        public IEnumerator GetEnumerator() { return m_children.ToList().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -274,14 +271,12 @@ namespace UnityEngine
         public static int targetFrameRate = -1;
         public static string dataPath => AppDomain.CurrentDomain.BaseDirectory;
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-        public static bool isPlaying => true;
         public static void Quit() { EngineHost.s_quitRequested = true; }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { Console.Error.WriteLine(e); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
@@ -298,7 +293,6 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
         public static float GetAxis(string axisName) { return 0; }
     }
 

@@ -177,7 +177,6 @@ namespace UnityEngine
             set { Array.Resize(ref m_positions, value); }
         }
         public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_positions[index]; }
     }
 
     public class Camera : Behaviour
@@ -207,8 +206,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string CurrentState { get; private set; }
-        public void Play(string stateName) { CurrentState = stateName; Debug.Log(name + " animator: " + stateName); }
+        public void Play(string stateName) { Debug.Log(name + " animator: " + stateName); }
     }
 
     public class AudioSource : Behaviour
