@@ -1,4 +1,3 @@
-using System.IO.MemoryMappedFiles;
 using SharedIPC;
 using Xunit;
 
@@ -42,14 +41,7 @@ namespace Tests
                 data.luanchData[i] = i + 0.5;
             for (int i = 0; i < 9; i++)
                 data.ballPosition[i] = i + 1;
-            using (var map = MemoryMappedFile.OpenExisting("SwingCamMemoryMap"))
-            using (var view = map.CreateViewAccessor())
-            {
-                byte* ptr = null;
-                view.SafeMemoryMappedViewHandle.AcquirePointer(ref ptr);
-                *(SMData*)(ptr + view.PointerOffset + 4) = data;
-                view.SafeMemoryMappedViewHandle.ReleasePointer();
-            }
+            LaunchMonitor.WriteBlock(ref data);
 
             SharedMemory.InitializeClient();
             var (positions, carry) = SharedMemory.ReadBallData();

@@ -53,36 +53,46 @@ public static class LaunchMonitor
         var flight = new GameObject("LaunchMonitorFlight").AddComponent<BallFlightManager>();
         bool made = flight.CreateTrajectory(new[] { direction, angle, speed, sideSpin, backSpin, 0 }, IntegratedOptionData.Default());
         int count = Math.Min(flight.GetTrajectoryCount(), MAX_ROWS);
-        if (!made)
+        ReadBlock(out SMData data);
+        double[] launch = { direction, angle, speed, sideSpin, backSpin, 0 };
+        for (int i = 0; i < launch.Length; i++) data.luanchData[i] = launch[i];
+        for (int i = 0; i < 6600; i++) data.ballPosition[i] = 0;
+        for (int i = 0; made && i < count; i++)
         {
-            UnityEngine.Object.DestroyImmediate(flight.gameObject);
-            return false;
+            Vector3 p = flight.GetBallPath(i);
+            data.ballPosition[i * 3] = p.x;
+            data.ballPosition[i * 3 + 1] = p.z;
+            data.ballPosition[i * 3 + 2] = p.y;
         }
+        data.carryIndx = Math.Min(flight.GetLandIndex(), count - 1);
+        data.FaceAngle = direction;
+        UnityEngine.Object.DestroyImmediate(flight.gameObject);
+        if (!made) return false;
 
+        WriteBlock(ref data);
+        SharedMemory.WriteSwingStatus((int)ENUM_SWING_STATUS.SWING_BALL_FLIGHT_DONE);
+        return true;
+    }
+
+    static void ReadBlock(out SMData data)
+    {
+        using (var map = MemoryMappedFile.OpenExisting("SwingCamMemoryMap"))
+        using (var view = map.CreateViewAccessor())
+            view.Read(4, out data);
+    }
+
+    /// <summary>
+    /// Writes the whole block as the launch monitor fills it (through a pointer: Mono's JIT cannot pass a struct this large by value).
+    /// </summary>
+    public static unsafe void WriteBlock(ref SMData data)
+    {
         using (var map = MemoryMappedFile.OpenExisting("SwingCamMemoryMap"))
         using (var view = map.CreateViewAccessor())
         {
-            view.Read(4, out SMData data);
-            double[] launch = { direction, angle, speed, sideSpin, backSpin, 0 };
-            for (int i = 0; i < launch.Length; i++) data.luanchData[i] = launch[i];
-            for (int i = 0; i < 6600; i++) data.ballPosition[i] = 0;
-            for (int i = 0; i < count; i++)
-            {
-                Vector3 p = flight.GetBallPath(i);
-                data.ballPosition[i * 3] = p.x;
-                data.ballPosition[i * 3 + 1] = p.z;
-                data.ballPosition[i * 3 + 2] = p.y;
-            }
-            data.carryIndx = Math.Min(flight.GetLandIndex(), count - 1);
-            data.FaceAngle = direction;
-
             byte* ptr = null;
             view.SafeMemoryMappedViewHandle.AcquirePointer(ref ptr);
             *(SMData*)(ptr + view.PointerOffset + 4) = data;
             view.SafeMemoryMappedViewHandle.ReleasePointer();
         }
-        UnityEngine.Object.DestroyImmediate(flight.gameObject);
-        SharedMemory.WriteSwingStatus((int)ENUM_SWING_STATUS.SWING_BALL_FLIGHT_DONE);
-        return true;
     }
 }
