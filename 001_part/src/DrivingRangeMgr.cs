@@ -232,6 +232,16 @@ public class DrivingRangeMgr : GolfMgr
         }
     }
 
+    protected override void Update()
+    {
+        base.Update();
+
+        if (m_eGStatus == ENUM_GAMESTATUS.STANDBY)
+        {
+            SensorData.Instance.StatusMachine();
+        }
+    }
+
     void FixedUpdate()
     {
         if (IsLaunch)

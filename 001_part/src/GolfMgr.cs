@@ -14,7 +14,6 @@ public class GolfMgr : MonoBehaviour
     protected Ball m_ball;
     protected MakeHole m_hole;
     protected UImgr m_ui;
-    protected SensorData m_sensor;
     public GameObject m_edit;
     public Vector3 m_hitPos;
     protected Vector3 m_startPos;
@@ -37,7 +36,6 @@ public class GolfMgr : MonoBehaviour
     {
         m_ball = FindObjectOfType<Ball>();
         m_hole = FindObjectOfType<MakeHole>();
-        m_sensor = FindObjectOfType<SensorData>();
         if (m_ball != null)
             m_startPos = m_ball.transform.position;
     }
@@ -46,9 +44,6 @@ public class GolfMgr : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.E) && m_edit != null)
             m_edit.SetActive(!m_edit.activeSelf);
-
-        if (m_eGStatus == ENUM_GAMESTATUS.STANDBY && m_sensor != null)
-            m_sensor.StatusMachine();
     }
 
     public void ResistUI(UImgr ui)
