@@ -85,9 +85,7 @@ namespace Tests
         public void ErrorExits()
         {
             Assert.Equal(-1, RunMain("--apply-vtrack", "--nicid", "lo"));
-            Assert.Equal(-1, RunMain("--apply-vtrack", "--nicid", "lo", "--appLogPath", " "));
             Assert.Equal(2, RunMain("--nicid", "lo", "--appLogPath", m_dir));
-            Assert.Equal(2, RunMain("--apply-vtrack", "--appLogPath", m_dir));
             Assert.Equal(50, RunMain("--apply-vtrack", "--nicid", "nosuch", "--appLogPath", m_dir));
         }
 

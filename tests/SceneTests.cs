@@ -103,6 +103,7 @@ namespace Tests
                     Assert.Equal(shot, m_scene.Make(UI + "/LandingZone").GetComponentsInChildren<UI_LandingPoint>().Length);
                 }
             }
+            Thread.Sleep(100); // the server sees the client close before the scene ends
             Assert.Empty(EngineHost.Exceptions);
         }
 
