@@ -51,25 +51,30 @@ public static class LaunchMonitor
     public static unsafe bool Shot(double speed, double angle, double direction, double backSpin, double sideSpin)
     {
         var flight = new GameObject("LaunchMonitorFlight").AddComponent<BallFlightManager>();
-        bool made = flight.CreateTrajectory(new[] { direction, angle, speed, sideSpin, backSpin, 0 }, IntegratedOptionData.Default());
-        int count = Math.Min(flight.GetTrajectoryCount(), MAX_ROWS);
-        ReadBlock(out SMData data);
-        double[] launch = { direction, angle, speed, sideSpin, backSpin, 0 };
-        for (int i = 0; i < launch.Length; i++) data.luanchData[i] = launch[i];
-        for (int i = 0; i < 6600; i++) data.ballPosition[i] = 0;
-        for (int i = 0; made && i < count; i++)
+        try
         {
-            Vector3 p = flight.GetBallPath(i);
-            data.ballPosition[i * 3] = p.x;
-            data.ballPosition[i * 3 + 1] = p.z;
-            data.ballPosition[i * 3 + 2] = p.y;
+            if (!flight.CreateTrajectory(new[] { direction, angle, speed, sideSpin, backSpin, 0 }, IntegratedOptionData.Default()))
+                return false;
+            int count = Math.Min(flight.GetTrajectoryCount(), MAX_ROWS);
+            ReadBlock(out SMData data);
+            double[] launch = { direction, angle, speed, sideSpin, backSpin, 0 };
+            for (int i = 0; i < launch.Length; i++) data.luanchData[i] = launch[i];
+            for (int i = 0; i < 6600; i++) data.ballPosition[i] = 0;
+            for (int i = 0; i < count; i++)
+            {
+                Vector3 p = flight.GetBallPath(i);
+                data.ballPosition[i * 3] = p.x;
+                data.ballPosition[i * 3 + 1] = p.z;
+                data.ballPosition[i * 3 + 2] = p.y;
+            }
+            data.carryIndx = Math.Min(flight.GetLandIndex(), count - 1);
+            data.FaceAngle = direction;
+            WriteBlock(ref data);
         }
-        data.carryIndx = Math.Min(flight.GetLandIndex(), count - 1);
-        data.FaceAngle = direction;
-        UnityEngine.Object.DestroyImmediate(flight.gameObject);
-        if (!made) return false;
-
-        WriteBlock(ref data);
+        finally
+        {
+            UnityEngine.Object.DestroyImmediate(flight.gameObject);
+        }
         SharedMemory.WriteSwingStatus((int)ENUM_SWING_STATUS.SWING_BALL_FLIGHT_DONE);
         return true;
     }
