@@ -120,15 +120,29 @@ namespace Tests
             EngineHost.Run(0.1f);
             Assert.Equal("7wood", Shown(UI + "/Analysys/ClubType/Club/Title"));
 
-            Program.Execute("shot 55 14 -2 4000 300");
+            // The target panel, opened by the club change, moves the target from TargetMove's 50 m to 60 m.
+            Assert.Equal(50, m_scene.Make("Target").transform.position.z);
+            Program.Execute("click " + UI + "/TargetOption/Active/Btn_Left");
+            Assert.Equal("50.0m", Shown(UI + "/TargetOption/Active/Dist"));
+            Program.Execute("click " + UI + "/TargetOption/Active/Btn_Reft");
+            Program.Execute("click " + UI + "/TargetOption/Active/Btn_Reft");
+            Assert.Equal("60.0m", Shown(UI + "/TargetOption/Active/Dist"));
+            Assert.Equal(60, m_scene.Make("Target").transform.position.z);
+            Program.Execute("click " + UI + "/TargetOption/Active/Btn_Ok");
+            Assert.Null(Shown(UI + "/TargetOption/Active/Dist"));
+
+            Program.Execute("shot 25 30 -2 3000 0");
             EngineHost.Run(0.1f);
             Assert.Equal(ENUM_GAMESTATUS.LAUNCH, Range.GetGameStatus());
             Assert.Equal((int)ENUM_SWING_STATUS.SWING_UPDATE_DONE, SharedMemory.ReadSwingStatus());
-            Assert.Equal("55.0<size=16> m/s</size>", Shown(UI + "/Analysys/BallSpeed/Value"));
+            Assert.Equal("25.0<size=16> m/s</size>", Shown(UI + "/Analysys/BallSpeed/Value"));
             Assert.Equal("-2.0˚", Shown(UI + "/Analysys/FaceAngle/Value"));
+            Assert.Equal("Spark(Clone)", m_scene.Make("GolfBall").transform.GetChild(0).name);
             RunUntil(() => Range.GetGameStatus() == ENUM_GAMESTATUS.STANDBY, 30);
             EngineHost.Run(0.05f);
             Assert.Equal("(image)", Shown(UI + "/NotReady"));
+            Assert.Equal(0, m_scene.Make("GolfBall").transform.childCount);
+            Assert.True(m_scene.Make(UI + "/ShotResult/Perpect").activeSelf);
 
             Program.Execute("exit");
             EngineHost.Run(0.1f);
@@ -300,17 +314,24 @@ namespace Tests
 
             Program.Execute("E");
             EngineHost.Run(0.05f);
-            Program.Execute("type EditPanel/Enter_x 3");
-            Assert.Equal("[3]", Shown("EditPanel/Enter_x"));
+            foreach (var typed in new[] { "Enter_x 2", "Enter_y 15", "Enter_z 20", "Enter_bSpine 3000" })
+                Program.Execute("type EditPanel/" + typed);
+            Assert.Equal("[2]", Shown("EditPanel/Enter_x"));
+            Program.Execute("click EditPanel/Launch");
 
             var sensorBall = ball.GetComponent<SensorBall>();
-            sensorBall.SetLandData(new Vector3(0, 5, 10), Vector3.zero);
+            Assert.True(sensorBall.BallMove);
+            Vector3 launch = Quaternion.Euler(0, 90, 0) * (Ball.SphereToVector(20, 2, 15) + new Vector3(3, 0, 0));
+            Assert.Equal(launch.ToString(), ball.GetComponent<Rigidbody>().velocity.ToString());
+            Assert.Equal("Tail(Clone)", ball.GetChild(0).name);
             ball.position = new Vector3(5, 0, 20);
             ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
             EngineHost.Run(1.5f);
             Assert.Equal(new Vector3(5, 0, 20), ball.position);
             EngineHost.Run(1);
             Assert.Equal(new Vector3(0, 0.02f, 0), ball.position);
+            Assert.Equal(90, ball.eulerAngles.y, 3);
+            Assert.Equal(0, ball.childCount);
             Assert.False(sensorBall.BallMove);
         }
 

@@ -11,10 +11,22 @@ public class EffectManager : Singleton<EffectManager>
 
     public void ShowTail(Transform t, E_PARTICLETAIL e)
     {
+        if (m_tail[(int)e] == null) return;
+
+        m_curtail = Instantiate(m_tail[(int)e]) as GameObject;
+
+        m_curtail.SetActive(true);
+        m_curtail.transform.parent = t;
+        m_curtail.transform.localPosition = Vector3.zero;
     }
 
     public void DestroyTail()
     {
+        if (m_curtail == null) return;
+
+        StartCoroutine(DiasbleTail(m_curtail));
+        StartCoroutine(DestroyObject(m_curtail, 1));
+        m_curtail = null;
     }
 
     IEnumerator DiasbleTail(GameObject go)

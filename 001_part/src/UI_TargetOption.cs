@@ -49,6 +49,9 @@ public class UI_TargetOption : UI_Base
 
     public void SetDist(float dist)
     {
+        m_text[(int)E_TEXT.E_DIST].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.TotalDistance), dist);
+        if (dist > 0)
+            m_Target.position = new Vector3(m_Target.position.x, m_Target.position.y, dist);
     }
 
     void Btn_Left()

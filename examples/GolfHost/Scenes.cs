@@ -112,7 +112,9 @@ namespace GolfHost
             Make("Main Camera", typeof(Camera), typeof(CinemachineBrain)).tag = "MainCamera";
             Make("CinemachineManager", typeof(CinemachinManager));
             Make("SensorData", typeof(SensorData));
-            Make("EffectManager", typeof(EffectManager)).GetComponent<EffectManager>().m_collision = new[] { EngineHost.NewPrefab("Prefab/Effect/Collision") };
+            var effects = Make("EffectManager", typeof(EffectManager)).GetComponent<EffectManager>();
+            effects.m_collision = new[] { EngineHost.NewPrefab("Prefab/Effect/Collision") };
+            effects.m_tail = new[] { EngineHost.NewPrefab("Prefab/Effect/Spark") };
             Make("BallPositon", typeof(FollwPosition)).GetComponent<FollwPosition>().m_target = Make(ball).transform;
         }
 
@@ -157,7 +159,7 @@ namespace GolfHost
             Make(ui + "/LandingZone/SideView/CamView", typeof(UI_TrajectoryPoint));
             Make(ui + "/BallFlight", typeof(UI_BallFlight));
             Make(ui + "/SpeedApex", typeof(UI_SpeedApex));
-            Make(ui + "/TargetOption", typeof(UI_TargetOption));
+            Make(ui + "/TargetOption", typeof(UI_TargetOption)).GetComponent<UI_TargetOption>().m_Target = Make("Target").transform;
             foreach (string grade in new[] { "Perpect", "Excellent", "Great", "GoodJob" })
                 Make(ui + "/ShotResult/" + grade).SetActive(false);
             Make(ui + "/ShotResult", typeof(UI_GradeResult));
