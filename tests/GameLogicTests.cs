@@ -33,6 +33,11 @@ namespace Tests
             Assert.InRange(flight.GetApexIndex(), 1, land - 1);
             Assert.Equal(flight.GetApexHeight(), flight.GetBallPath(flight.GetApexIndex()).y, 1);
             Assert.InRange(flight.GetApexHeight(), 10, 40);
+
+            // A shot without spin has no lift, but it still lands and rolls.
+            Assert.True(flight.CreateTrajectory(new double[] { 0, 12, 40, 0, 0, 0 }, IntegratedOptionData.Default()));
+            Assert.InRange(flight.GetBallPath(flight.GetLandIndex()).z, 20, 120);
+            Assert.True(flight.GetBallPath(flight.GetTrajectoryCount() - 1).z > flight.GetBallPath(flight.GetLandIndex()).z);
         }
 
         [Theory]
@@ -116,6 +121,8 @@ namespace Tests
             Vector3 launch = UseFul.SphereToVector(10, 0, 30);
             Assert.Equal(5, launch.y, 3);
             Assert.Equal(8.66, launch.z, 2);
+            foreach (Vector3 sideways in new[] { UseFul.SphereToVector(10, 90, 30), Ball.SphereToVector(10, 90, 30) })
+                Assert.Equal(new Vector3(8.66f, 5, 0).ToString(), sideways.ToString());
             Assert.Equal(5, UseFul.GetFlatDistance(new Vector3(0, 5, 0), new Vector3(3, 0, 4)), 4);
             Assert.True(UseFul.GetBetweenValue(10, 10, 50));
             Assert.False(UseFul.GetBetweenValue(51, 10, 50));
@@ -126,6 +133,7 @@ namespace Tests
         [Fact]
         public void PhysicsSettingsAreMadeSavedAndLoaded()
         {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-DE"); // the file keeps its dots
             string file = Path.Combine(Application.streamingAssetsPath, "BallParam.txt");
             File.Delete(file);
 
@@ -143,6 +151,7 @@ namespace Tests
             Assert.Equal(0.25f, loaded.BunkerBounce);
             Assert.Equal(0.8f, loaded.RoughFriction);
             File.Delete(file);
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         }
 
         [Fact]

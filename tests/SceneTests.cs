@@ -143,6 +143,8 @@ namespace Tests
             Assert.Equal("(image)", Shown(UI + "/NotReady"));
             Assert.Equal(0, m_scene.Make("GolfBall").transform.childCount);
             Assert.True(m_scene.Make(UI + "/ShotResult/Perpect").activeSelf);
+            UI_DrivingRange.Instance.ShowBallFlight(E_FLIGHT.DRAW);
+            Assert.Equal(SensorData.Instance.GetBallFlight().ToString(), Shown(UI + "/Analysys/BallFlight/Value"));
 
             Program.Execute("exit");
             EngineHost.Run(0.1f);
@@ -215,6 +217,12 @@ namespace Tests
             Assert.Equal("[-8]", Shown(gravity + "/Text/InputField"));
             Program.Execute("type " + gravity + "/Text/InputField -5.5");
             Assert.Equal(-5.5f, m_scene.Get<Slider>(gravity).value);
+            var field = m_scene.Get<InputField>(gravity + "/Text/InputField");
+            field.text = "";
+            foreach (char key in "-5.05") // "-5.0" keeps its zero while typing
+                field.text += key;
+            Assert.Equal("[-5.05]", Shown(gravity + "/Text/InputField"));
+            Assert.Equal(-5.05f, m_scene.Get<Slider>(gravity).value);
             Program.Execute("type " + gravity + "/Text/InputField 99");
             Assert.Equal(20, m_scene.Get<Slider>(gravity).value);
             Assert.Equal("[20]", Shown(gravity + "/Text/InputField"));

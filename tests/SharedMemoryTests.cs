@@ -37,11 +37,13 @@ namespace Tests
             data.carryIndx = 2;
             data.BallFlight = 4;
             data.FaceAngle = -1.5;
+            data.selectClub = 3;
             for (int i = 0; i < 6; i++)
                 data.luanchData[i] = i + 0.5;
             for (int i = 0; i < 9; i++)
                 data.ballPosition[i] = i + 1;
             LaunchMonitor.WriteBlock(ref data);
+            SharedMemory.WriteIsAI(1); // one field: the club and the shot stay
 
             SharedMemory.InitializeClient();
             var (positions, carry) = SharedMemory.ReadBallData();
@@ -53,6 +55,8 @@ namespace Tests
             Assert.Equal(new[] { 0.5, 1.5, 2.5, 3.5, 4.5, 5.5, -1.5 }, SharedMemory.ReadLaunchData());
             Assert.Equal(4, SharedMemory.ReadBallFlight());
             Assert.Equal(-1.5, SharedMemory.ReadFaceAngle());
+            Assert.Equal(3, SharedMemory.ReadSelectClub());
+            Assert.Equal(1, SharedMemory.ReadIsAI());
         }
     }
 }

@@ -52,6 +52,7 @@ public class Ball : MonoBehaviour
     {
         rb = GetComponent<Rigidbody>();
         m_start_pos = transform.position;           
+        m_start_qua = transform.rotation;
         m_golf = FindObjectOfType<GolfMgr>();       
     }
 
@@ -165,7 +166,7 @@ public class Ball : MonoBehaviour
 
         float CO = 1 - Mathf.Max(0, Mathf.Min(1, (vel - 2) / 3));
         Quaternion yrot = Quaternion.Euler(0, angle, 0);
-        return Quaternion.Euler(-inc * (1 + CO), 0, 0) * yrot * new Vector3(0, 0, vel);
+        return yrot * Quaternion.Euler(-inc * (1 + CO), 0, 0) * new Vector3(0, 0, vel);
 
     }
 

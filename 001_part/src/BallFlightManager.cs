@@ -356,7 +356,7 @@ public class BallFlightManager : Singleton<BallFlightManager>
 
             i = i + 1;
 
-            if ((vX_t * dir < 0) && (vY_t < 0))
+            if ((vX_t * dir <= 0) && (vY_t < 0))
             {
                 pstOutputParam.m_dRollingTime = t;
                 pstOutputParam.m_dRunDistance = System.Math.Sqrt(x_t * x_t + y_t * y_t);
@@ -488,9 +488,13 @@ public class BallFlightManager : Singleton<BallFlightManager>
             fr_Z = (SpinY * (vY - vWindY) - SpinX * (vX - vWindX));
 
             m = System.Math.Sqrt(fr_X * fr_X + fr_Y * fr_Y + fr_Z * fr_Z);
-            fr_X /= m;
-            fr_Y /= m;
-            fr_Z /= m;
+            // A ball without spin has no lift direction: the lift stays zero.
+            if (m > 0)
+            {
+                fr_X /= m;
+                fr_Y /= m;
+                fr_Z /= m;
+            }
 
             for (int k = 0; k < 11; k++)
             {

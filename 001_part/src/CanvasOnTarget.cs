@@ -14,7 +14,8 @@ public class CanvasOnTarget : MonoBehaviour
     // 激活时初始化位置
     private void OnEnable()
     {
-        MoveTargetPosition();
+        if (m_target != null)
+            MoveTargetPosition();
     }
 
     // 物理帧更新

@@ -60,12 +60,14 @@ public class CineCamTopFollow : CineCamBase
     }
 
     /// <summary>
-    /// Resets the offsets, then lowers each damping by 0.3 per frame until cur_time seconds pass;
-    /// at 60 fps, one second takes 20 down to about 2.
+    /// Keeps the opening offsets for 0.1 s, resets them, then lowers each damping by 0.3 per frame
+    /// until cur_time seconds pass; at 60 fps, one second takes 20 down to about 2.
     /// </summary>
     IEnumerator StartSmoothValue(float cur_time)
     {
         float m_time = cur_time;
+
+        yield return new WaitForSeconds(0.1f);
 
         composer.m_TrackedObjectOffset.x = 0.0f;
         transposer.m_TrackedObjectOffset.x = 3.0f;

@@ -7,10 +7,9 @@ public class DisplayManager : MonoBehaviour
         var display = new List<DisplayInfo>();
 
         // 현재 연결된 모니터 불러오기
+        Screen.GetDisplayLayout(display);
         if (display.Count > 0)
         {
-            Screen.GetDisplayLayout(display);
-
             // position : 이동할 모니터의 위치를 설정해줍니다.
             Vector2Int position = new Vector2Int(0, 0);
 

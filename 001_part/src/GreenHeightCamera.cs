@@ -47,7 +47,7 @@ public class GreenHeightCamera : MonoBehaviour
         {
             // Looks the ball up by the name "GolfBall" and returns, so positioning starts on the
             // next frame.
-            _golfBall = GameObject.Find("GolfBall").transform;
+            _golfBall = GameObject.Find("GolfBall")?.transform;
             return;
         }
 

@@ -310,10 +310,10 @@ public class MakeHole : MonoBehaviour
             int index = _listZeroVert[i];
             var source = _sourceVerts[index];
             vertsArray[index].y = 0;
-            // The ray starts 15 units above the vertex's original world position and runs 1 unit
-            // down. The nearest hit that is not the cup sets the local height, and with no hit the
-            // height stays at 0.
-            RaycastHit[] hits = Physics.RaycastAll(transform.localToWorldMatrix.MultiplyPoint(source) + new Vector3(0, 15f, 0), new Vector3(0, -1, 0), 1f);
+            // The ray starts 15 units above the vertex's original world position and runs down to 1
+            // unit below it. The nearest hit that is not the cup sets the local height, and with no
+            // hit the height stays at 0.
+            RaycastHit[] hits = Physics.RaycastAll(transform.localToWorldMatrix.MultiplyPoint(source) + new Vector3(0, 15f, 0), new Vector3(0, -1, 0), 16f);
             var minDistance = 1e8f;
             for (int j = 0; j < hits.Length; j++)
             {
@@ -332,7 +332,9 @@ public class MakeHole : MonoBehaviour
         }
 
         mesh.vertices = vertsArray;
-        meshCollider.sharedMesh.vertices = vertsArray;
+        // Assigning the mesh again rebuilds the collider from the reshaped vertices.
+        meshCollider.sharedMesh = null;
+        meshCollider.sharedMesh = mesh;
         // The collider stays off until a ball enters the trigger.
         meshCollider.enabled = false;
 

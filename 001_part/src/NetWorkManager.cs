@@ -46,6 +46,7 @@ public class NetWorkManager : MonoBehaviour
     }
     private void HandleClient(TcpClient client)
     {
+        m_disconnect = false;
         using (NetworkStream stream = client.GetStream())
         {
             // Step 4. Receive
@@ -57,7 +58,8 @@ public class NetWorkManager : MonoBehaviour
                 try
                 {
                     // 수신한 데이터가 없다면 Disconnect 되었다고 판단한다.
-                    if (stream.Read(data, 0, data.Length) == 0)
+                    int bytesRead = stream.Read(data, 0, data.Length);
+                    if (bytesRead == 0)
                     {
                         Debug.Log("bytesRead 0 , Disconnect Client" +
                            UseFul.GetNowDay("yyyy-MM-dd HH:mm:ss") );
@@ -68,7 +70,7 @@ public class NetWorkManager : MonoBehaviour
 
                     try
                     {
-                        IpData = Encoding.UTF8.GetString(data);
+                        IpData = Encoding.UTF8.GetString(data, 0, bytesRead);
                         Debug.Log(UseFul.GetNowDay("yyyy-MM-dd HH:mm:ss") + " _Received  : " + IpData);
 
                     }
@@ -115,13 +117,18 @@ public class NetWorkManager : MonoBehaviour
         LogEnqueue(str);
     }
 
+    // The network threads enqueue and the main thread dequeues, so both lock the queue.
     void Enqueue(string str)
     {
-        _queue.Enqueue(str);
+        lock (_queue)
+            _queue.Enqueue(str);
     }
     void Dequeue()
     {
-        string[] recv_queue = _queue.Dequeue().Replace(" ", "").Replace("\t", "").Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
+        string str;
+        lock (_queue)
+            str = _queue.Dequeue();
+        string[] recv_queue = str.Replace(" ", "").Replace("\t", "").Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
         for (int k = 0; k < recv_queue.Length; k++)
         {
             if(!string.IsNullOrWhiteSpace( recv_queue[k]))
@@ -191,7 +198,9 @@ public class NetWorkManager : MonoBehaviour
     void Dequeue1()
     {
         /// 서버에서 요청,볼정보,클럽정보 받아오는 부분
-        string str = _queue.Dequeue();
+        string str;
+        lock (_queue)
+            str = _queue.Dequeue();
 
         string result_data = "";
         string str_Debug = "{\"Type\":\"GetPlayerData\"}";

@@ -5,6 +5,7 @@
  * order in SaveBallParam does not matter to the loader.
  */
 using UnityEngine;
+using System.Globalization;
 using System.IO;
 
 public class PhysicConfig
@@ -48,70 +49,69 @@ public class PhysicConfig
             // against the existing ones.
             if (result[0].Contains("중력"))
             {
-                // float.Parse reads numbers in the current culture's format, and the writes in
-                // SaveBallParam also format them in the current culture, so the file is read back
-                // consistently on the same machine.
-                m_physic.Gravity = float.Parse(result[1]);
+                // The file holds numbers with a dot, as the defaults are written, whatever the
+                // machine's culture: the writes in SaveBallParam format them the same way.
+                m_physic.Gravity = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("공기저항"))
             {
-                m_physic.Drag = float.Parse(result[1]);
+                m_physic.Drag = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("공의질량"))
             {
-                m_physic.Mass = float.Parse(result[1]);
+                m_physic.Mass = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("회전저항"))
             {
-                m_physic.AngularDrag = float.Parse(result[1]);
+                m_physic.AngularDrag = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("그린마찰력"))
             {
-                m_physic.GreenFriction = float.Parse(result[1]);
+                m_physic.GreenFriction = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("그린바운스"))
             {
-                m_physic.GreenBounce = float.Parse(result[1]);
+                m_physic.GreenBounce = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("러프마찰력"))
             {
-                m_physic.RoughFriction = float.Parse(result[1]);
+                m_physic.RoughFriction = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("러프바운스"))
             {
-                m_physic.RoughBounce = float.Parse(result[1]);
+                m_physic.RoughBounce = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("벙커마찰력"))
             {
-                m_physic.BunkerFriction = float.Parse(result[1]);
+                m_physic.BunkerFriction = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("벙커바운스"))
             {
-                m_physic.BunkerBounce = float.Parse(result[1]);
+                m_physic.BunkerBounce = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("에이프론마찰력"))
             {
-                m_physic.ApronFriction = float.Parse(result[1]);
+                m_physic.ApronFriction = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("에이프론바운스"))
             {
-                m_physic.ApronBounce = float.Parse(result[1]);
+                m_physic.ApronBounce = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("페어웨이마찰력"))
             {
-                m_physic.FairwayFriction = float.Parse(result[1]);
+                m_physic.FairwayFriction = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("페어웨이바운스"))
             {
-                m_physic.FairwayBounce = float.Parse(result[1]);
+                m_physic.FairwayBounce = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("공마찰력"))
             {
-                m_physic.BallFriction = float.Parse(result[1]);
+                m_physic.BallFriction = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
             else if (result[0].Contains("공바운스"))
             {
-                m_physic.BallBounce = float.Parse(result[1]);
+                m_physic.BallBounce = float.Parse(result[1], CultureInfo.InvariantCulture);
             }
         }
     }
@@ -122,22 +122,22 @@ public class PhysicConfig
     public static void SaveBallParam(st_Physic p)
     {
         StreamWriter writer = File.CreateText(strFullDataPath);
-        writer.WriteLine("중력:" + p.Gravity);
-        writer.WriteLine("공기저항:" + p.Drag);
-        writer.WriteLine("공의질량:" + p.Mass);
-        writer.WriteLine("회전저항:" + p.AngularDrag);
-        writer.WriteLine("공마찰력:" + p.BallFriction);
-        writer.WriteLine("공바운스:" + p.BallBounce);
-        writer.WriteLine("그린마찰력:" + p.GreenFriction);
-        writer.WriteLine("그린바운스:" + p.GreenBounce);
-        writer.WriteLine("러프마찰력:" + p.RoughFriction);
-        writer.WriteLine("러프바운스:" + p.RoughBounce);
-        writer.WriteLine("벙커마찰력:" + p.BunkerFriction);
-        writer.WriteLine("벙커바운스:" + p.BunkerBounce);
-        writer.WriteLine("페어웨이마찰력:" + p.FairwayFriction);
-        writer.WriteLine("페어웨이바운스:" + p.FairwayBounce);
-        writer.WriteLine("에이프론마찰력:" + p.ApronFriction);
-        writer.WriteLine("에이프론바운스:" + p.ApronBounce);
+        writer.WriteLine("중력:" + p.Gravity.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("공기저항:" + p.Drag.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("공의질량:" + p.Mass.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("회전저항:" + p.AngularDrag.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("공마찰력:" + p.BallFriction.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("공바운스:" + p.BallBounce.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("그린마찰력:" + p.GreenFriction.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("그린바운스:" + p.GreenBounce.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("러프마찰력:" + p.RoughFriction.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("러프바운스:" + p.RoughBounce.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("벙커마찰력:" + p.BunkerFriction.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("벙커바운스:" + p.BunkerBounce.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("페어웨이마찰력:" + p.FairwayFriction.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("페어웨이바운스:" + p.FairwayBounce.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("에이프론마찰력:" + p.ApronFriction.ToString(CultureInfo.InvariantCulture));
+        writer.WriteLine("에이프론바운스:" + p.ApronBounce.ToString(CultureInfo.InvariantCulture));
 
         // Close flushes the buffered lines to disk; the values are not in the file until it runs.
         writer.Close();

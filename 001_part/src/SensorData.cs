@@ -106,7 +106,7 @@ public class SensorData : MonoBehaviour
     // 获取轨迹点总数（扫描全零哨兵）
     public int GetRunIndex()
     {
-        int count = 0;
+        int count = balldata.GetLength(0);
         for (int i = 0; i < balldata.GetLength(0); i++)
         {
             if (balldata[i, 0] == 0 && balldata[i, 1] == 0 && balldata[i, 2] == 0)

@@ -67,6 +67,7 @@ public class UI_DrivingRange : UImgr
         m_text[(int)E_TEXT.E_BACKSPINE] = transform.Find("Analysys/Spin/BackSpin/Value").GetComponent<Text>();
         m_text[(int)E_TEXT.E_SIDESPINE] = transform.Find("Analysys/Spin/SideSpin/Value").GetComponent<Text>();
         m_text[(int)E_TEXT.E_CLUBSPEED] = transform.Find("Analysys/ClubSpeed/Value").GetComponent<Text>();
+        m_text[(int)E_TEXT.E_BALLFLIGHT] = transform.Find("Analysys/BallFlight/Value").GetComponent<Text>();
 
         m_Club = new GameObject[(int)E_TEXTCLUB.NUM];
         m_Club[(int)E_TEXTCLUB.CLUB_DRIVER] = transform.Find("Analysys/ClubType/Club/Driver").gameObject;

@@ -40,18 +40,21 @@ public class UI_SliderPhysic : MonoBehaviour
             UI_path();
         }
         m_slider.value = v;
-        m_input.text = v.ToString();
+        m_input.text = m_slider.value.ToString();
     }
 
     //--------------------------------------
     private void SliderChanged()
     {
-        m_input.text = m_slider.value.ToString();
+        // Typed text that already reads as the slider's value, such as "1.0", is left as typed.
+        float f;
+        if (!float.TryParse(m_input.text, out f) || f != m_slider.value)
+            m_input.text = m_slider.value.ToString();
     }
     /// <summary>
-    /// Ignores empty text and text that ends in ".", so typing "1." is not reformatted to "1"
-    /// before the user can enter the next digit. For "0.5" the text parses, is rewritten as "0.5",
-    /// and the slider moves to 0.5.
+    /// Ignores empty text and text that ends in ".", and moves the slider to any other number
+    /// without rewriting the text, so "1.0" stays while the user goes on to type "1.05".
+    /// InputEnd formats the text when editing ends.
     /// </summary>
     private void InputChanged()
     {
@@ -65,7 +68,6 @@ public class UI_SliderPhysic : MonoBehaviour
         {
             if(float.TryParse(m_input.text, out f))
             {
-                m_input.text = f.ToString();
                 m_slider.value = f;
             }
         }

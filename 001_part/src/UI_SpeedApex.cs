@@ -16,6 +16,10 @@ public class UI_SpeedApex : UI_Base
     public float speed_time;
     public float apex_time;
 
+    // The pending hides, stopped when a new value is shown so it stays its full time.
+    private Coroutine m_speedHide;
+    private Coroutine m_apexHide;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -41,13 +45,17 @@ public class UI_SpeedApex : UI_Base
     {
         m_go[(int)E_GO.Speed].SetActive(true);
         m_text[(int)E_TEXT.Speed_Value].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.BallSpeed),v);
-        StartCoroutine(DealyFuc(DisableSpeed, during_time));
+        if (m_speedHide != null)
+            StopCoroutine(m_speedHide);
+        m_speedHide = StartCoroutine(DealyFuc(DisableSpeed, during_time));
     }
     public void SetApex(float v, float during_time)
     {
         m_go[(int)E_GO.Apex].SetActive(true);
         m_text[(int)E_TEXT.Apex_Value].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.Apex),v);
-        StartCoroutine(DealyFuc(DisableApex, during_time));
+        if (m_apexHide != null)
+            StopCoroutine(m_apexHide);
+        m_apexHide = StartCoroutine(DealyFuc(DisableApex, during_time));
     }
 
     void DisableSpeed()

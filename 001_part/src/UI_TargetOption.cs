@@ -61,7 +61,7 @@ public class UI_TargetOption : UI_Base
     }
     void Btn_Right()
     {
-        m_TargetDist = Mathf.Min(m_TargetDist + m_shift, m_fMaxDist);
+        m_TargetDist = Mathf.Clamp(m_TargetDist + m_shift, m_fMinDist, m_fMaxDist);
         SetDist(m_TargetDist);
     }
 

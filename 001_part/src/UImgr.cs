@@ -28,8 +28,8 @@ public class UImgr : UI_Base
     protected override void Awake()
     {
         transform.Find("BtnExit").GetComponent<Button>().onClick.AddListener(() => { BtnExit(); });
-        UI_Path();
         m_golf_mgr = FindAnyObjectByType<GolfMgr>();
+        UI_Path();
     }
 
     protected override void UI_Path()
@@ -152,7 +152,7 @@ public class UImgr : UI_Base
     protected string[] m_Club_Name = new string[]
      {
         "DRIVER","3WOOD","5WOOD","7WOOD",
-        "3HYBRID","5YBRID","3IRON","4IRON",
+        "3HYBRID","5HYBRID","3IRON","4IRON",
         "5IRON","6IRON","7IRON","8IRON",
         "9IRON","PW","AW","SW",
      };

@@ -28,8 +28,8 @@ public class UseFul
         }
 
         // The lookaheads require at least one lowercase letter, one digit and one symbol from the
-        // set #?!@$%^&*-, and the body requires nine or more characters overall.
-        Regex regex = new Regex(@"^(?=.*?[a-z])(?=.*?[0-9])(?=.*?[#?!@$%^&*-]).{9,}$", RegexOptions.IgnorePatternWhitespace);
+        // set #?!@$%^&*-, and the body requires minPassLength or more characters overall.
+        Regex regex = new Regex(@"^(?=.*?[a-z])(?=.*?[0-9])(?=.*?[#?!@$%^&*-]).{8,}$", RegexOptions.IgnorePatternWhitespace);
 
         return regex.IsMatch(pass);
     }
@@ -288,9 +288,9 @@ public class UseFul
         Quaternion leftright = Quaternion.Euler(0, angle, 0);
         Quaternion updown = Quaternion.Euler(-inc * (1 + airfactor), 0, 0);
 
-        // The yaw is applied first, then the pitch about world x; negative x rotation raises +z,
-        // so vel 10, angle 0, inc 30 give (0, 5, 8.66).
-        return updown * leftright * new Vector3(0f, 0f, vel);
+        // The pitch is applied first, then the yaw, so the elevation holds in any direction;
+        // negative x rotation raises +z, so vel 10, angle 0, inc 30 give (0, 5, 8.66).
+        return leftright * updown * new Vector3(0f, 0f, vel);
     }
 
 
@@ -358,8 +358,8 @@ public class UseFul
         // 괄호가 있으면 삭제하도록 한다. 
         char[] cTrimChars = { ' ', '(', ')' };
         // Only the ends are trimmed; the text is then split on commas and the first three parts
-        // are parsed with the current culture, so "(1.5, 2, 3)" gives (1.5, 2, 3), extra parts are
-        // ignored, and fewer than three throw.
+        // are parsed with a dot for the decimal point, as Vector3 prints them, so "(1.5, 2, 3)"
+        // gives (1.5, 2, 3), extra parts are ignored, and fewer than three throw.
         sVector = sVector.Trim(cTrimChars);
 
         // split the items
@@ -367,9 +367,9 @@ public class UseFul
 
         // store as a Vector3
         Vector3 result = new Vector3(
-            float.Parse(sArray[0]),
-            float.Parse(sArray[1]),
-            float.Parse(sArray[2]));
+            float.Parse(sArray[0], System.Globalization.CultureInfo.InvariantCulture),
+            float.Parse(sArray[1], System.Globalization.CultureInfo.InvariantCulture),
+            float.Parse(sArray[2], System.Globalization.CultureInfo.InvariantCulture));
         return result;
     }
 

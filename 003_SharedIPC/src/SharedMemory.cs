@@ -1,5 +1,7 @@
 using System;
 using System.IO.MemoryMappedFiles;
+using System.Reflection;
+using System.Runtime.InteropServices;
 
 namespace SharedIPC
 {
@@ -12,7 +14,6 @@ namespace SharedIPC
         static MemoryMappedFile memoryMappedFile;
         static MemoryMappedViewAccessor accessor;
         static MemoryMappedViewStream stream;
-        static SMData mySMData;
 
         // for server
         public static void InitializeServer()
@@ -132,8 +133,7 @@ namespace SharedIPC
         {
             try
             {
-                mySMData.aiStatus = _isAI;
-                WriteData();
+                WriteData(nameof(SMData.aiStatus), _isAI);
             }
             catch (Exception ex)
             {
@@ -165,8 +165,7 @@ namespace SharedIPC
         {
             try
             {
-                mySMData.isExit = _isExit;
-                WriteData();
+                WriteData(nameof(SMData.isExit), _isExit);
             }
             catch (Exception ex)
             {
@@ -199,8 +198,7 @@ namespace SharedIPC
         {
             try
             {
-                mySMData.selectClub = _selectClub;
-                WriteData();
+                WriteData(nameof(SMData.selectClub), _selectClub);
             }
             catch (Exception ex)
             {
@@ -232,8 +230,7 @@ namespace SharedIPC
         {
             try
             {
-                mySMData.isReadyForNextState = _isReadyForNextState;
-                WriteData();
+                WriteData(nameof(SMData.isReadyForNextState), _isReadyForNextState);
             }
             catch (Exception ex)
             {
@@ -263,8 +260,7 @@ namespace SharedIPC
         {
             try
             {
-                mySMData.shortGameRange = _shortGameRange;
-                WriteData();
+                WriteData(nameof(SMData.shortGameRange), _shortGameRange);
             }
             catch (Exception ex)
             {
@@ -299,8 +295,7 @@ namespace SharedIPC
         {
             try
             {
-                mySMData.shortGameIndex = _shortGameIndex;
-                WriteData();
+                WriteData(nameof(SMData.shortGameIndex), _shortGameIndex);
             }
             catch (Exception ex)
             {
@@ -371,19 +366,10 @@ namespace SharedIPC
             }
         }
 
-        // Copies mySMData into the block through a pointer: Mono's JIT cannot pass a struct this large by value.
-        private static unsafe void WriteData()
+        // Writes one field of SMData at its FieldOffset, leaving the fields the other side wrote as they are.
+        private static void WriteData<T>(string field, T value) where T : struct
         {
-            byte* ptr = null;
-            accessor.SafeMemoryMappedViewHandle.AcquirePointer(ref ptr);
-            try
-            {
-                *(SMData*)(ptr + accessor.PointerOffset + 0X0004) = mySMData;
-            }
-            finally
-            {
-                accessor.SafeMemoryMappedViewHandle.ReleasePointer();
-            }
+            accessor.Write(0X0004 + typeof(SMData).GetField(field).GetCustomAttribute<FieldOffsetAttribute>().Value, ref value);
         }
 
         // 2D

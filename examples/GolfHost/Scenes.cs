@@ -35,7 +35,7 @@ namespace GolfHost
             "GreenBounce", "RoughFriction", "RoughBounce", "BunkerFriction", "BunkerBounce", "FairwayFriction", "FairwayBounce", "ApronFriction", "ApronBounce" };
         static readonly string[] DRIVING_RANGE_TEXTS = { "Analysys/FaceAngle/Value", "Analysys/BallSpeed/Value", "Analysys/Carry/Value",
             "Analysys/Total/Value", "Analysys/ClubType/Club/Title", "Analysys/Spin/BackSpin/Value", "Analysys/Spin/SideSpin/Value",
-            "Analysys/ClubSpeed/Value", "Analysys/Launch/Value", "Analysys/Apex/Value", "LandingZone/Distance_Everage/everage_left",
+            "Analysys/ClubSpeed/Value", "Analysys/BallFlight/Value", "Analysys/Launch/Value", "Analysys/Apex/Value", "LandingZone/Distance_Everage/everage_left",
             "LandingZone/Distance_Everage/everage_center", "LandingZone/Distance_Everage/everage_right", "SpeedApex/Speed/Center/BallSpeed",
             "SpeedApex/Speed/Center/Value", "SpeedApex/Apex/Center/BallApex", "SpeedApex/Apex/Center/Value", "TargetOption/Active/Club",
             "TargetOption/Active/Dist", "TargetDistance" };

@@ -38,8 +38,10 @@ namespace NetworkConfigurator.Services
                         return;
                     }
 
+                    // stderr is read alongside stdout, so neither pipe can fill while the other is read.
+                    var errorRead = proc.StandardError.ReadToEndAsync();
                     string output = proc.StandardOutput.ReadToEnd();
-                    string error = proc.StandardError.ReadToEnd();
+                    string error = errorRead.Result;
 
                     proc.WaitForExit();
 

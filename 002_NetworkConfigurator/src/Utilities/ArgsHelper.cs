@@ -87,8 +87,10 @@ namespace NetworkConfigurator.Utilities
 
             using (var proc = Process.Start(psi))
             {
+                // stderr is read alongside stdout, so neither pipe can fill while the other is read.
+                var errorRead = proc.StandardError.ReadToEndAsync();
                 string output = proc.StandardOutput.ReadToEnd();
-                string error = proc.StandardError.ReadToEnd();
+                string error = errorRead.Result;
                 proc.WaitForExit();
 
                 return (proc.ExitCode, output, error);
