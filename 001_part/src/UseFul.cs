@@ -9,6 +9,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Linq;
 using TMPro;
@@ -367,9 +368,9 @@ public class UseFul
 
         // store as a Vector3
         Vector3 result = new Vector3(
-            float.Parse(sArray[0], System.Globalization.CultureInfo.InvariantCulture),
-            float.Parse(sArray[1], System.Globalization.CultureInfo.InvariantCulture),
-            float.Parse(sArray[2], System.Globalization.CultureInfo.InvariantCulture));
+            float.Parse(sArray[0], CultureInfo.InvariantCulture),
+            float.Parse(sArray[1], CultureInfo.InvariantCulture),
+            float.Parse(sArray[2], CultureInfo.InvariantCulture));
         return result;
     }
 
