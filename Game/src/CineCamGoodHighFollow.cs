@@ -37,18 +37,18 @@ public class CineCamGoodHighFollow : CineCamBase
     /// </summary>
     IEnumerator StartDampingPos()
     {
-        float m_time = 0.0f;
+        float time = 0.0f;
 
-        while(m_time < 3.0f)
+        while(time < 3.0f)
         {
             yield return null;
-            m_time += Time.deltaTime;
+            time += Time.deltaTime;
 
             transposer.m_TrackedObjectOffset = Vector3.Lerp(transposer.m_TrackedObjectOffset,
-                new Vector3(0.0f, 1.7f, -1.45f), m_time);
+                new Vector3(0.0f, 1.7f, -1.45f), time);
 
             composer.m_TrackedObjectOffset = Vector3.Lerp(composer.m_TrackedObjectOffset,
-                new Vector3(0.0f, 0.0f, 0.0f), m_time);
+                new Vector3(0.0f, 0.0f, 0.0f), time);
         }
     }
 }

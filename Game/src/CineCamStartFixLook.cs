@@ -14,10 +14,10 @@ public class CineCamStartFixLook : CineCamBase
         m_vCam.LookAt = BallPosition.transform;
 
         Vector3 m_forward = m_golf.m_hitPos;
-        Transform m_ball = m_golf.GetBall().transform;
+        Transform ball = m_golf.GetBall().transform;
 
-        Vector3 ballPos = m_ball.position;
-        Vector3 backVec = -m_ball.forward * 2.0f;
+        Vector3 ballPos = ball.position;
+        Vector3 backVec = -ball.forward * 2.0f;
         Vector3 yVec = Vector3.up * 1.0f;
         Vector3 newPos = ballPos + backVec + yVec;
         m_vCam.transform.position = newPos;

@@ -12,15 +12,15 @@ public class CineCamStartLook : CineCamBase
         base.OnEnable();
 
         Vector3 m_forward = m_golf.m_hitPos;
-        Transform m_ball = m_golf.GetBall().transform;
+        Transform ball = m_golf.GetBall().transform;
 
-        Vector3 ballPos = m_ball.position;
-        Vector3 backVec = -m_ball.forward * 2.5f;
+        Vector3 ballPos = ball.position;
+        Vector3 backVec = -ball.forward * 2.5f;
         Vector3 yVec = Vector3.up * 0.9f;
         Vector3 newPos = ballPos + backVec + yVec;
         m_vCam.transform.position = newPos;
         m_CineBrain.m_DefaultBlend = new CinemachineBlendDefinition(CinemachineBlendDefinition.Style.Cut, 0.0f);
 
-        m_vCam.transform.LookAt(m_ball.position + Vector3.up * 0.9f);
+        m_vCam.transform.LookAt(ball.position + Vector3.up * 0.9f);
     }
 }

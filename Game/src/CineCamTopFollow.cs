@@ -16,17 +16,17 @@ public class CineCamTopFollow : CineCamBase
         m_vCam.LookAt = BallPosition.transform;
         m_vCam.Follow = BallPosition.transform;
 
-        Vector3 m_forward = m_golf.m_hitPos;
-        Vector3 m_carry = simulate_stoppingPoint;
+        Vector3 hitPos = m_golf.m_hitPos;
+        Vector3 stopPos = simulate_stoppingPoint;
 
         // Horizontal direction from the stopping point back to the hit position; it is used only
         // to find the sideways axis.
-        Vector3 backVec = (m_forward - simulate_stoppingPoint);
+        Vector3 backVec = (hitPos - simulate_stoppingPoint);
         backVec.y = 0.0f;
 
         // Point 70% of the way from the hit position to the stopping point; for example, a hit at
         // the origin with a stop at (0,0,200) gives (0,0,140).
-        Vector3 newDir = Vector3.Lerp(m_forward, m_carry, 0.7f);
+        Vector3 newDir = Vector3.Lerp(hitPos, stopPos, 0.7f);
 
         // Integer Random.Range excludes its max, so the height here is 5 or 6 and the side below
         // is picked from 0 or 1.
@@ -65,7 +65,7 @@ public class CineCamTopFollow : CineCamBase
     /// </summary>
     IEnumerator StartSmoothValue(float cur_time)
     {
-        float m_time = cur_time;
+        float time = cur_time;
 
         yield return new WaitForSeconds(0.1f);
 
@@ -74,11 +74,11 @@ public class CineCamTopFollow : CineCamBase
         transposer.m_TrackedObjectOffset.y = 3.0f;
         transposer.m_TrackedObjectOffset.z = -3.0f;
 
-        while (m_time > 0.0f)
+        while (time > 0.0f)
         {
             yield return null;
 
-            m_time -= Time.deltaTime;
+            time -= Time.deltaTime;
 
             transposer.m_XDamping -= 0.3f;
             transposer.m_YDamping -= 0.3f;

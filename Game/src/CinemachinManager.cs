@@ -106,7 +106,7 @@ public class CinemachinManager : MonoBehaviour
 
     IEnumerator StartSmoothValue(float cur_time, CinemachineVirtualCamera cam)
     {
-        float m_time = cur_time;
+        float time = cur_time;
         var transposer = cam.GetCinemachineComponent<CinemachineFramingTransposer>();
         var composer = cam.GetCinemachineComponent<CinemachineComposer>();
 
@@ -119,10 +119,10 @@ public class CinemachinManager : MonoBehaviour
         transposer.m_TrackedObjectOffset.z = -3;
 
 
-        while (m_time > 0)
+        while (time > 0)
         {
             yield return null;
-            m_time -= Time.deltaTime;
+            time -= Time.deltaTime;
             transposer.m_XDamping -= 0.3f;
             transposer.m_YDamping -= 0.3f;
             transposer.m_ZDamping -= 0.3f;

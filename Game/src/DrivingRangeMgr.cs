@@ -251,9 +251,9 @@ public class DrivingRangeMgr : GolfMgr
     private E_CAM_TYPE CheckLaunchView(float angle, float apex)
     {
         cam_type = E_CAM_TYPE.E_START_LOOK;
-        Vector3 SlowPos = Singleton<BallFlightManager>.Instance.GetBallPath(m_LandingIndex);
+        Vector3 landPos = Singleton<BallFlightManager>.Instance.GetBallPath(m_LandingIndex);
 
-        float distance = UseFul.GetFlatDistance(m_startPos, SlowPos);
+        float distance = UseFul.GetFlatDistance(m_startPos, landPos);
 
         if (distance >= 50 && UseFul.GetBetweenValue(angle, 10, 50))
         {

@@ -24,12 +24,12 @@ public class EffectManager : Singleton<EffectManager>
     {
         if (m_curtail == null) return;
 
-        StartCoroutine(DiasbleTail(m_curtail));
+        StartCoroutine(DisableTail(m_curtail));
         StartCoroutine(DestroyObject(m_curtail, 1));
         m_curtail = null;
     }
 
-    IEnumerator DiasbleTail(GameObject go)
+    IEnumerator DisableTail(GameObject go)
     {
         float time = 1.0f;
 

@@ -53,7 +53,7 @@ public class MakeHole : MonoBehaviour
     ///------------ for deformationCollider
     bool _deformation;
 
-    GameObject _golingBall;
+    GameObject _golfBall;
 
     /// <summary>
     /// Lets the ball roll on every Green-tagged object and on green, and pass through the cup's
@@ -61,8 +61,8 @@ public class MakeHole : MonoBehaviour
     /// </summary>
     public void holeInit()
     {
-        _golingBall = FindObjectOfType<Ball>().gameObject;
-        var ballCol = _golingBall.GetComponent<Collider>();
+        _golfBall = FindObjectOfType<Ball>().gameObject;
+        var ballCol = _golfBall.GetComponent<Collider>();
         var greenObjs = GameObject.FindGameObjectsWithTag("Green");
         foreach (GameObject g in greenObjs)
         {
@@ -227,9 +227,9 @@ public class MakeHole : MonoBehaviour
         // Fallback ball radius used before holeInit runs; after that, slightly less than the ball
         // collider's radius.
         float ballRadius = 0.022f;
-        if (_golingBall != null)
+        if (_golfBall != null)
         {
-            ballRadius = _golingBall.GetComponent<SphereCollider>().radius - 0.002f;
+            ballRadius = _golfBall.GetComponent<SphereCollider>().radius - 0.002f;
         }
         if (capCollider != null)
         {

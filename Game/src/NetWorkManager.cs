@@ -14,7 +14,7 @@ public class NetWorkManager : MonoBehaviour
     TcpListener tcpListener;
     TcpClient m_client;
     Queue<string> _queue = new Queue<string>();
-    private Queue<string> m_MassageQueeue = new Queue<string>()  ;
+    private Queue<string> m_MessageQueue = new Queue<string>()  ;
     private TcpListener server;
     GolfMgr m_golf;
     bool m_disconnect = false;
@@ -149,26 +149,26 @@ public class NetWorkManager : MonoBehaviour
             {
                 case "SetBallData":
                     /// 볼 정보 데이터 GetData
-                    JObject bounds = (JObject)json["BallData"];
-                    string e_BackSpin = bounds["BackSpin"].ToString();
-                    string e_SideSpin = bounds["SideSpin"].ToString();
-                    string e_RifleSpin = bounds["RifleSpin"].ToString();
-                    string e_BallSpeed = bounds["BallSpeed"].ToString();
-                    string e_BallSpeedMPH = bounds["BallSpeedMPH"].ToString();
-                    string e_LaunchAngle = bounds["LaunchAngle"].ToString();
-                    string e_LaunchDirection = bounds["LaunchDirection"].ToString();
-                    string e_ShotType = bounds["ShotType"].ToString();
-                    string str_Unit = bounds["SpeedUnit"].ToString();
-                    double[] dd = new double[6];
-                    dd[0] = double.Parse(e_LaunchDirection);
-                    dd[1] = double.Parse(e_LaunchAngle);
-                    dd[2] = double.Parse(e_BallSpeed);
-                    dd[3] = double.Parse(e_SideSpin);
-                    dd[4] = double.Parse(e_BackSpin);
-                    dd[5] = double.Parse(e_RifleSpin);
-                       int i = int.Parse( e_ShotType);
+                    JObject ball_data = (JObject)json["BallData"];
+                    string e_BackSpin = ball_data["BackSpin"].ToString();
+                    string e_SideSpin = ball_data["SideSpin"].ToString();
+                    string e_RifleSpin = ball_data["RifleSpin"].ToString();
+                    string e_BallSpeed = ball_data["BallSpeed"].ToString();
+                    string e_BallSpeedMPH = ball_data["BallSpeedMPH"].ToString();
+                    string e_LaunchAngle = ball_data["LaunchAngle"].ToString();
+                    string e_LaunchDirection = ball_data["LaunchDirection"].ToString();
+                    string e_ShotType = ball_data["ShotType"].ToString();
+                    string str_Unit = ball_data["SpeedUnit"].ToString();
+                    double[] launch_data = new double[6];
+                    launch_data[0] = double.Parse(e_LaunchDirection);
+                    launch_data[1] = double.Parse(e_LaunchAngle);
+                    launch_data[2] = double.Parse(e_BallSpeed);
+                    launch_data[3] = double.Parse(e_SideSpin);
+                    launch_data[4] = double.Parse(e_BackSpin);
+                    launch_data[5] = double.Parse(e_RifleSpin);
+                       int shot_type = int.Parse( e_ShotType);
                     E_UNIT_TYPES type = (str_Unit == "mph") ? E_UNIT_TYPES.MilesPerHour : E_UNIT_TYPES.MeterPerSecond;
-                    m_golf.Launch_ball(dd, i, type);
+                    m_golf.Launch_ball(launch_data, shot_type, type);
                     break;
                 case "SetClubData":
 
@@ -232,25 +232,25 @@ public class NetWorkManager : MonoBehaviour
             {
                 case "SetBallData":
                     /// 볼 정보 데이터 GetData
-                    JObject bounds = (JObject)json["BallData"];
-                    string e_BackSpin = bounds["BackSpin"].ToString();
-                    string e_SideSpin = bounds["SideSpin"].ToString();
-                    string e_RifleSpin = bounds["RifleSpin"].ToString();
-                    string e_BallSpeed = bounds["BallSpeed"].ToString();
-                    string e_LaunchAngle = bounds["LaunchAngle"].ToString();
-                    string e_LaunchDirection = bounds["LaunchDirection"].ToString();
-                    string e_ShotType = bounds["ShotType"].ToString();
-                    string str_Unit = bounds["SpeedUnit"].ToString();
-                    double[] dd = new double[6];
-                    dd[0] = double.Parse( e_LaunchDirection);
-                    dd[1] = double.Parse(e_LaunchAngle);
-                    dd[2] = double.Parse(e_BallSpeed);
-                    dd[3] = double.Parse(e_SideSpin);
-                    dd[4] = double.Parse(e_BackSpin);
-                    dd[5] = double.Parse(e_RifleSpin);
-                    int i = int.Parse(e_ShotType );
+                    JObject ball_data = (JObject)json["BallData"];
+                    string e_BackSpin = ball_data["BackSpin"].ToString();
+                    string e_SideSpin = ball_data["SideSpin"].ToString();
+                    string e_RifleSpin = ball_data["RifleSpin"].ToString();
+                    string e_BallSpeed = ball_data["BallSpeed"].ToString();
+                    string e_LaunchAngle = ball_data["LaunchAngle"].ToString();
+                    string e_LaunchDirection = ball_data["LaunchDirection"].ToString();
+                    string e_ShotType = ball_data["ShotType"].ToString();
+                    string str_Unit = ball_data["SpeedUnit"].ToString();
+                    double[] launch_data = new double[6];
+                    launch_data[0] = double.Parse( e_LaunchDirection);
+                    launch_data[1] = double.Parse(e_LaunchAngle);
+                    launch_data[2] = double.Parse(e_BallSpeed);
+                    launch_data[3] = double.Parse(e_SideSpin);
+                    launch_data[4] = double.Parse(e_BackSpin);
+                    launch_data[5] = double.Parse(e_RifleSpin);
+                    int shot_type = int.Parse(e_ShotType );
                     E_UNIT_TYPES type = (str_Unit == "mph") ? E_UNIT_TYPES.MilesPerHour : E_UNIT_TYPES.MeterPerSecond;
-                    m_golf.Launch_ball(dd, i, type);
+                    m_golf.Launch_ball(launch_data, shot_type, type);
                     break;
                 case "SetClubData":
 
@@ -289,7 +289,7 @@ public class NetWorkManager : MonoBehaviour
 
     void Update()
     {
-        if (m_MassageQueeue.Count > 0)
+        if (m_MessageQueue.Count > 0)
         {
             LogDequeue();
         }
@@ -307,7 +307,7 @@ public class NetWorkManager : MonoBehaviour
         while (true)
         {
             yield return null;
-            if (m_MassageQueeue.Count > 0)
+            if (m_MessageQueue.Count > 0)
             {
                 LogDequeue();
             }
@@ -320,11 +320,11 @@ public class NetWorkManager : MonoBehaviour
     }
     public void LogEnqueue(string item)
     {
-        m_MassageQueeue.Enqueue(item);
+        m_MessageQueue.Enqueue(item);
     }
     public void LogDequeue()
     {
-        Debug.Log(m_MassageQueeue.Dequeue());
+        Debug.Log(m_MessageQueue.Dequeue());
     }
 
 

@@ -13,8 +13,8 @@ public class SensorPhysic : MonoBehaviour, ICallback
     protected float m_edit_x = 0;
     protected float m_edit_y = 0;
     protected float m_edit_z = 0;
-    protected float m_edit_bpin = 0;
-    protected float m_edit_spin = 0;
+    protected float m_edit_bSpin = 0;
+    protected float m_edit_sSpin = 0;
     int m_JBIndex;
     bool isFirstBound;
     public bool m_IsFullPath;
@@ -103,14 +103,14 @@ public class SensorPhysic : MonoBehaviour, ICallback
     {
         float temp = 0;
         float.TryParse(spin, out temp);
-        m_edit_bpin = temp;
+        m_edit_bSpin = temp;
     }
 
     public virtual void Input_sSpin(string spin)
     {
         float temp = 0;
         float.TryParse(spin, out temp);
-        m_edit_spin = temp;
+        m_edit_sSpin = temp;
     }
     public virtual void Btn_Launch()
     {

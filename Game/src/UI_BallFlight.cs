@@ -15,10 +15,10 @@ public class UI_BallFlight : UI_Base
     }
     public void ShowFlight(E_FLIGHT e)
     {
-        StartCoroutine(DealayFlight(e));
+        StartCoroutine(DelayFlight(e));
     }
 
-    IEnumerator DealayFlight(E_FLIGHT e)
+    IEnumerator DelayFlight(E_FLIGHT e)
     {
         string path = "IMG/FlightType/" + e.ToString();
         img_flight.sprite = Resources.Load<Sprite>(path);

@@ -10,8 +10,8 @@ public class UI_Base : MonoBehaviour
     protected Image[] m_image;
     protected GameObject[] m_go;
 
-    protected delegate void DG_dealy();
-    protected DG_dealy dgDealdy;
+    protected delegate void DG_delay();
+    protected DG_delay dgDelay;
 
     protected virtual void Awake()
     {
@@ -20,9 +20,9 @@ public class UI_Base : MonoBehaviour
     protected virtual void UI_Path()
     {
     }
-    protected IEnumerator DealyFuc(DG_dealy dg, float dealy_time)
+    protected IEnumerator DelayFunc(DG_delay dg, float delay_time)
     {
-        yield return new WaitForSeconds(dealy_time);
+        yield return new WaitForSeconds(delay_time);
         dg();
     }
     public virtual void NotifyText()

@@ -36,8 +36,8 @@ public class UI_LandingPoint : UI_Base
     public void UpdatePos(Camera worldCamera, RenderTexture renderTexture, Vector3 pos)
     {
         Vector3 w2s = worldCamera.WorldToScreenPoint(pos);
-        var vv = new Vector2(w2s.x / worldCamera.pixelWidth, w2s.y / worldCamera.pixelHeight);
-        var uiPos = new Vector2(vv.x * renderTexture.width, vv.y * renderTexture.height);
+        var viewPos = new Vector2(w2s.x / worldCamera.pixelWidth, w2s.y / worldCamera.pixelHeight);
+        var uiPos = new Vector2(viewPos.x * renderTexture.width, viewPos.y * renderTexture.height);
         GetComponent<RectTransform>().anchoredPosition = uiPos;
     }
 }

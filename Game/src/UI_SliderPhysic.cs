@@ -15,11 +15,11 @@ public class UI_SliderPhysic : MonoBehaviour
     //-------------------------------------------------
     void Start()
     {
-        UI_path();
+        UI_Path();
     }
 
     //---------------------------------
-    private void UI_path()
+    private void UI_Path()
     {
         m_slider = GetComponent<Slider>();
         m_input = transform.Find("Text/InputField").GetComponent<InputField>();
@@ -37,7 +37,7 @@ public class UI_SliderPhysic : MonoBehaviour
     {
         if (m_slider == null)
         {
-            UI_path();
+            UI_Path();
         }
         m_slider.value = v;
         m_input.text = m_slider.value.ToString();

@@ -47,7 +47,7 @@ public class UI_SpeedApex : UI_Base
         m_text[(int)E_TEXT.Speed_Value].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.BallSpeed),v);
         if (m_speedHide != null)
             StopCoroutine(m_speedHide);
-        m_speedHide = StartCoroutine(DealyFuc(DisableSpeed, during_time));
+        m_speedHide = StartCoroutine(DelayFunc(DisableSpeed, during_time));
     }
     public void SetApex(float v, float during_time)
     {
@@ -55,7 +55,7 @@ public class UI_SpeedApex : UI_Base
         m_text[(int)E_TEXT.Apex_Value].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.Apex),v);
         if (m_apexHide != null)
             StopCoroutine(m_apexHide);
-        m_apexHide = StartCoroutine(DealyFuc(DisableApex, during_time));
+        m_apexHide = StartCoroutine(DelayFunc(DisableApex, during_time));
     }
 
     void DisableSpeed()

@@ -39,9 +39,9 @@ public class UI_TrajectoryPoint : UI_Base
         // Screen pixels divided by camera size give 0 to 1 per axis, then scale to texture pixels:
         // (960, 540) on a 1920x1080 camera and a 512x256 texture gives (256, 128).
         Vector2 viewportPosition  = new Vector2(screenPoint.x / worldCamera.pixelWidth, screenPoint.y / worldCamera.pixelHeight);
-        Vector2 render_TextureSize = new Vector2(viewportPosition.x * renderTexture.width, viewportPosition.y * renderTexture.height);
+        Vector2 texturePosition = new Vector2(viewportPosition.x * renderTexture.width, viewportPosition.y * renderTexture.height);
 
-        apax.GetComponent<RectTransform>().anchoredPosition = render_TextureSize;
+        apax.GetComponent<RectTransform>().anchoredPosition = texturePosition;
 
 
     }

@@ -9,7 +9,7 @@ public class UImgr : UI_Base
     protected bool m_IsAnalyzer;
     protected UI_Analysys m_analysys;
 
-    private TextMeshProUGUI[] m_tpm;
+    private TextMeshProUGUI[] m_tmp;
     private GolfMgr m_golf_mgr;
 
     protected enum E_IMAGE
@@ -44,9 +44,9 @@ public class UImgr : UI_Base
         m_goBase[(int)E_IMAGE.READY] = transform.Find("Ready").gameObject;
         m_goBase[(int)E_IMAGE.BALL_MARKING] = transform.Find("Circle").gameObject;
 
-        m_tpm = new TextMeshProUGUI[(int)E_TEXTMESH.NUM];
-        m_tpm[(int)E_TEXTMESH.CARRY] = transform.Find("Carry").GetComponent<TextMeshProUGUI>();
-        m_tpm[(int)E_TEXTMESH.RUN] = transform.Find("Distance").GetComponent<TextMeshProUGUI>();
+        m_tmp = new TextMeshProUGUI[(int)E_TEXTMESH.NUM];
+        m_tmp[(int)E_TEXTMESH.CARRY] = transform.Find("Carry").GetComponent<TextMeshProUGUI>();
+        m_tmp[(int)E_TEXTMESH.RUN] = transform.Find("Distance").GetComponent<TextMeshProUGUI>();
         m_analysys.ShowAnalysys(false);        
     }
 
@@ -96,10 +96,10 @@ public class UImgr : UI_Base
     }
     public virtual void Return_UI()
     {
-        m_tpm[(int)E_TEXTMESH.CARRY].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.Carry), 0);
-        m_tpm[(int)E_TEXTMESH.RUN].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.TotalDistance), 0);
-        m_tpm[(int)E_TEXTMESH.CARRY].gameObject.SetActive(false);
-        m_tpm[(int)E_TEXTMESH.RUN].gameObject.SetActive(false);
+        m_tmp[(int)E_TEXTMESH.CARRY].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.Carry), 0);
+        m_tmp[(int)E_TEXTMESH.RUN].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.TotalDistance), 0);
+        m_tmp[(int)E_TEXTMESH.CARRY].gameObject.SetActive(false);
+        m_tmp[(int)E_TEXTMESH.RUN].gameObject.SetActive(false);
         m_goBase[(int)E_IMAGE.BALL_MARKING].SetActive(false);
 
         DisableReady();
@@ -107,8 +107,8 @@ public class UImgr : UI_Base
 
     public virtual void Launch_UI(bool tempValue = true)
     {
-        m_tpm[(int)E_TEXTMESH.CARRY].gameObject.SetActive(tempValue);
-        m_tpm[(int)E_TEXTMESH.RUN].gameObject.SetActive(tempValue);
+        m_tmp[(int)E_TEXTMESH.CARRY].gameObject.SetActive(tempValue);
+        m_tmp[(int)E_TEXTMESH.RUN].gameObject.SetActive(tempValue);
         m_goBase[(int)E_IMAGE.BALL_MARKING].SetActive(true);
 
         double[] analyzer = SensorData.Instance.LaunchData();
@@ -119,8 +119,8 @@ public class UImgr : UI_Base
     }
     public virtual void Launch_UI(double[] data)
     {
-        m_tpm[(int)E_TEXTMESH.CARRY].gameObject.SetActive(true);
-        m_tpm[(int)E_TEXTMESH.RUN].gameObject.SetActive(true);
+        m_tmp[(int)E_TEXTMESH.CARRY].gameObject.SetActive(true);
+        m_tmp[(int)E_TEXTMESH.RUN].gameObject.SetActive(true);
         m_goBase[(int)E_IMAGE.BALL_MARKING].SetActive(true);
 
         m_analysys.ShowAnalysys(true, data);        
@@ -142,9 +142,9 @@ public class UImgr : UI_Base
 
         if (!firstBound)
         {
-            m_tpm[(int)E_TEXTMESH.CARRY].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.Carry), dist);
+            m_tmp[(int)E_TEXTMESH.CARRY].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.Carry), dist);
         }
-        m_tpm[(int)E_TEXTMESH.RUN].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.TotalDistance), dist);
+        m_tmp[(int)E_TEXTMESH.RUN].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.TotalDistance), dist);
 
         m_analysys.UpdateBallDistance(dist, firstBound);
     }
