@@ -196,7 +196,7 @@ public class BallFlightManager : Singleton<BallFlightManager>
     {
         // 착지 시점의 전처리
         double vel = pstRunInfo.m_dLandVel;
-        double greenSpeed = (double)pstRunInfo.m_dGreenSpeed;
+        double greenSpeed = pstRunInfo.m_dGreenSpeed;
 
         double Fms = 0.6719999999999999 / greenSpeed;
         double RAIR = 8.366527963200002e-06;
@@ -687,19 +687,19 @@ public class BallFlightManager : Singleton<BallFlightManager>
         b *= coef;
 
 
-        if (pstRunInfo.m_dLandAngle < (double)SPIN_DECADE_RATE)
+        if (pstRunInfo.m_dLandAngle < SPIN_DECADE_RATE)
         {
             velX *= BALL_RADIUS;
             velY *= BALL_RADIUS;
             double a2 = -velY * (a / velX);
             if (b > a2)
             {
-                b = a2 + (b - a2) * (pstRunInfo.m_dLandAngle / (double)SPIN_DECADE_RATE);
+                b = a2 + (b - a2) * (pstRunInfo.m_dLandAngle / SPIN_DECADE_RATE);
             }
         }
 
 
-        if (backSpin < (double)(0.0f))
+        if (backSpin < 0.0)
         {
             double new_bs = backSpin * BALL_RADIUS;
             double v_mag = System.Math.Sqrt(a * a + b * b);
@@ -852,7 +852,7 @@ public class BallFlightManager : Singleton<BallFlightManager>
         double vel = pstRunInfo.m_dLandVel;
         double carr_ang = 90 - pstRunInfo.m_dLandAngle;
         double spin = pstRunInfo.m_dLandSpin;
-        double Kground = 1 - 0.11 * (double)(pstRunInfo.m_dGreenHardness - 2);
+        double Kground = 1 - 0.11 * (pstRunInfo.m_dGreenHardness - 2);
         double H = 15.4 * (vel / 18.6) * (carr_ang / 44.4);
         H = H * Kground;
 

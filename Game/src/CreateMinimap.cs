@@ -96,7 +96,7 @@ public class CreateMinimap : MonoBehaviour
 
         var camera = GetComponent<Camera>();
 
-        Ball b = (Ball)_ball.GetComponent<Ball>();
+        Ball b = _ball.GetComponent<Ball>();
         if (b == null)
             return;
         if (!b.IsMove)

@@ -91,7 +91,7 @@ public class DrivingMgr : GolfMgr
 
         SensorData.Instance.LaunchData();
 
-        var lookpoint = new Vector3((float)balldata[carry_Index, 0], (float)balldata[carry_Index, 2], ((float)balldata[carry_Index, 1]));
+        var lookpoint = new Vector3((float)balldata[carry_Index, 0], (float)balldata[carry_Index, 2], (float)balldata[carry_Index, 1]);
 
         if (UseFul.GetFlatDistance(m_startPos, lookpoint) >= 70)
         {
@@ -113,8 +113,8 @@ public class DrivingMgr : GolfMgr
             return;
         }
 
-        UnityEngine.Vector3 path = new Vector3((float)balldata[m_pathCount, 0], (float)balldata[m_pathCount, 2], ((float)balldata[m_pathCount, 1]));
-        this.m_ball.transform.position = path;
+        Vector3 path = new Vector3((float)balldata[m_pathCount, 0], (float)balldata[m_pathCount, 2], (float)balldata[m_pathCount, 1]);
+        m_ball.transform.position = path;
 
         RaycastHit hit;
 

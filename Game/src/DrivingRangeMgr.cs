@@ -296,7 +296,7 @@ public class DrivingRangeMgr : GolfMgr
         }
 
         Vector3 path = Singleton<BallFlightManager>.Instance.GetBallPath(m_PathCount);
-        this.m_ball.transform.position = path;
+        m_ball.transform.position = path;
         path.y = 0.01f;
         var p = m_PathCount == 0 ? 1 : m_PathCount / 2 + 1;
 
@@ -428,12 +428,12 @@ public class DrivingRangeMgr : GolfMgr
 
     public float[] GetShotEverage()
     {
-        float[] re = new float[((int)E_SHOTDIR.NUM)];
+        float[] re = new float[(int)E_SHOTDIR.NUM];
 
         // 값 넣어주기
-        re[(int)E_SHOTDIR.LEFT] = m_totalCount == 0 || m_leftCount == 0 ? 0 : ((float)m_leftCount / (float)m_totalCount) * 100;
-        re[(int)E_SHOTDIR.CENTER] = m_totalCount == 0 || m_centerCount == 0 ? 0 : ((float)m_centerCount / (float)m_totalCount) * 100;
-        re[(int)E_SHOTDIR.RIGHT] = m_totalCount == 0 || m_rightCount == 0 ? 0 : ((float)m_rightCount / (float)m_totalCount) * 100;
+        re[(int)E_SHOTDIR.LEFT] = m_totalCount == 0 || m_leftCount == 0 ? 0 : (float)m_leftCount / m_totalCount * 100;
+        re[(int)E_SHOTDIR.CENTER] = m_totalCount == 0 || m_centerCount == 0 ? 0 : (float)m_centerCount / m_totalCount * 100;
+        re[(int)E_SHOTDIR.RIGHT] = m_totalCount == 0 || m_rightCount == 0 ? 0 : (float)m_rightCount / m_totalCount * 100;
 
         return re;
     }

@@ -13,7 +13,7 @@ public class EffectManager : Singleton<EffectManager>
     {
         if (m_tail[(int)e] == null) return;
 
-        m_curtail = Instantiate(m_tail[(int)e]) as GameObject;
+        m_curtail = Instantiate(m_tail[(int)e]);
 
         m_curtail.SetActive(true);
         m_curtail.transform.parent = t;
@@ -49,7 +49,7 @@ public class EffectManager : Singleton<EffectManager>
     {
         if (m_collision[(int)e] == null) return;
 
-        GameObject go = Instantiate(m_collision[(int)e]) as GameObject;
+        GameObject go = Instantiate(m_collision[(int)e]);
 
         go.SetActive(true);
         go.transform.position = v;

@@ -125,7 +125,7 @@ public class SensorPhysic : MonoBehaviour, ICallback
         float sSpin = 0;
         float.TryParse(m_edit.transform.Find("Enter_sSpine").GetComponent<InputField>().text, out sSpin);
         Vector3 speed = new Vector3(x, y, z);
-        m_ball_tail = Instantiate(m_tail) as GameObject;
+        m_ball_tail = Instantiate(m_tail);
         m_ball_tail.transform.parent = m_ball.transform;
         m_ball_tail.transform.localPosition = Vector3.zero;
         m_ball.SetLandData(Ball.SphereToVector(speed.z, speed.x, speed.y), new Vector3(bSpin, 0, sSpin));

@@ -4,7 +4,7 @@ using TMPro;
 
 public class UImgr : UI_Base
 {
-    UImgr.E_IMAGE m_ImageStatus;
+    E_IMAGE m_ImageStatus;
     protected GameObject[] m_goBase;    
     protected bool m_IsAnalyzer;
     protected UI_Analysys m_analysys;
