@@ -85,14 +85,12 @@ public class Ball : MonoBehaviour
         r.freezeRotation = false;
         r.isKinematic = false;
         a.x = 0;
-        Vector3 d = s ;
-        Vector3 spin = a / 1000f;
-        r.AddRelativeForce(d,FoceModeTest);
+        r.AddRelativeForce(s,FoceModeTest);
         r.AddRelativeTorque(Vector3.up * ( a.z / 1000f),FoceModeTest);
 
         Vector3 aa =  new Vector3(0 , 0 , a.z / 1000f);
         if(log)
-            Debug.Log("Index : " + m_land_index + " -   SetLandData:" + d + "SpinData: " + aa + " -  position:" + r.gameObject.transform.position);
+            Debug.Log("Index : " + m_land_index + " -   SetLandData:" + s + "SpinData: " + aa + " -  position:" + r.gameObject.transform.position);
 
 
     }

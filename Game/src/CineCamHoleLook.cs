@@ -11,10 +11,9 @@ public class CineCamHoleLook : CineCamBase
     {
         base.OnEnable();
 
-        Vector3 pos = Vector3.zero;
         Vector3 holePos = m_golf.GetHole().transform.position;
         Vector3 hitDir = m_golf.m_hitPos.normalized;
-        pos = holePos + hitDir * 1.0f + Vector3.up * 0.7f;
+        Vector3 pos = holePos + hitDir + Vector3.up * 0.7f;
 
         m_vCam.LookAt = BallPosition.transform;
         m_vCam.transform.position = pos;

@@ -13,7 +13,6 @@ public class CineCamStartFixLook : CineCamBase
 
         m_vCam.LookAt = BallPosition.transform;
 
-        Vector3 m_forward = m_golf.m_hitPos;
         Transform ball = m_golf.GetBall().transform;
 
         Vector3 ballPos = ball.position;

@@ -11,7 +11,6 @@ public class CineCamStartLook : CineCamBase
     {
         base.OnEnable();
 
-        Vector3 m_forward = m_golf.m_hitPos;
         Transform ball = m_golf.GetBall().transform;
 
         Vector3 ballPos = ball.position;

@@ -51,7 +51,6 @@ public class CineCamTopFollow : CineCamBase
         // Drops the previous state so damping starts from the newly placed position instead of
         // carrying over from the last frame.
         m_vCam.PreviousStateIsValid = false;
-        m_vCam.PreviousStateIsValid = false;
 
         m_vCam.transform.position = newDir;
         m_vCam.transform.LookAt(BallPosition.transform);

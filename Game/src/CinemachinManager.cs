@@ -56,15 +56,6 @@ public class CinemachinManager : MonoBehaviour
     }
     public void Set_CineCam(E_CAM_TYPE cam_type, float blend_time = 0f, CinemachineBlendDefinition.Style style = CinemachineBlendDefinition.Style.Cut)
     {
-        var ball = m_golf.GetBall();
-        var ball_high = ball.simulate_high;
-        var ball_htime = ball.simulate_htime;
-        var ball_ctime = ball.simulate_ctime;
-        var ball_stime = ball.simulate_stime;
-        var ball_stop = ball.simulate_stoppingPoint;
-        var ball_carry = ball.simulate_carry;
-
-
         StopAllCoroutines();
         CreateFolder();
 

@@ -32,8 +32,7 @@ public class ClientManager
                 break;
             case E_STRING_TO_DATA.BallSpeed:
             case E_STRING_TO_DATA.ClubSpeed:
-                var speed = m_OptionData.GetDataUnit(data);
-                switch (speed)
+                switch (m_OptionData.GetDataUnit(data))
                 {
                     case E_UNIT_TYPES.MilesPerHour: return_data = E_UNIT.E_MilePerH; break;
                     case E_UNIT_TYPES.MeterPerSecond: return_data = E_UNIT.E_MeterPerS; break;
@@ -41,16 +40,14 @@ public class ClientManager
                 }
                 break;
             case E_STRING_TO_DATA.Apex:
-                var apaxhit = m_OptionData.GetDataUnit(data);
-                switch (apaxhit)
+                switch (m_OptionData.GetDataUnit(data))
                 {
                     case E_UNIT_TYPES.Meter: return_data = E_UNIT.E_Meter; break;
                     case E_UNIT_TYPES.Feet: return_data = E_UNIT.E_Feet; break;
                 }
                 break;
             case E_STRING_TO_DATA.SideSpin:
-                var sidespin = m_OptionData.GetDataUnit(data);
-                switch (sidespin)
+                switch (m_OptionData.GetDataUnit(data))
                 {
                     case E_UNIT_TYPES.RPM: return_data = E_UNIT.E_Rpm; break;
                     case E_UNIT_TYPES.RPMHorizontal: return_data = E_UNIT.E_RPMHOR; break;

@@ -136,8 +136,5 @@ public class CreateMinimap : MonoBehaviour
 
     void OnPostRender()
     {
-        Camera cam; 
-        cam = GetComponent<Camera>();
- 
     }
 }

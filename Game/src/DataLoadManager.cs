@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -29,13 +28,9 @@ public class DataLoadManager : Singleton<DataLoadManager>
 
         TextAsset data = Resources.Load("Langguage/Language_" + code.ToString()) as TextAsset;
 
-        string stringData = Encoding.UTF8.GetString(data.bytes);
-
         string[] lines = Regex.Split(data.ToString(), LINE_SPLIT_RE);
 
         if (lines.Length <= 1) return temp;
-
-        string[] header = Regex.Split(lines[0], SPLIT_RE);
 
         for (int i = 1; i < lines.Length; i++)
         {

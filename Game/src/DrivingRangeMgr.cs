@@ -135,10 +135,6 @@ public class DrivingRangeMgr : GolfMgr
 
         m_eGStatus = ENUM_GAMESTATUS.LAUNCH;
 
-        double[] matchData = { data[0], data[1], 0 };
-
-        matchData[2] = data[2];
-
         m_PBall.StartTail();
 
         Debug.Log(UseFul.GetNowDay("yyyy-MM-dd HH:mm:ss") + " _Launch_ball - Speed:" + data[2].ToString() + " -  UNIT_TYPE:" + option.GetDataUnit(E_STRING_TO_DATA.TotalDistance).ToString());
@@ -171,12 +167,6 @@ public class DrivingRangeMgr : GolfMgr
         m_eGStatus = ENUM_GAMESTATUS.LAUNCH;
 
         double[] data = { v.x, v.y, v.z, side_spin, back_spin, face_angle };
-
-        double[] matchData = { v.x, v.y, v.z };
-
-        matchData[0] = data[0];
-        matchData[1] = data[1];
-        matchData[2] = data[2];
 
         m_PBall.StartTail();
 

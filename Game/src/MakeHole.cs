@@ -93,7 +93,6 @@ public class MakeHole : MonoBehaviour
     }
     private void OnTriggerEnter(Collider other)
     {
-        var rigidbody = other.gameObject.GetComponent<Rigidbody>();
         Physics.IgnoreCollision(other, green.GetComponent<MeshCollider>(), true);//有效
         Physics.IgnoreCollision(other, GetComponent<MeshCollider>(), false);//无效
         // Wakes the body, so a ball at rest reacts at once to the changed collision pairs.

@@ -67,7 +67,6 @@ public class SensorData : MonoBehaviour
     public void LaunchBall()
     {
         (balldata, carry_index) = SharedIPC.SharedMemory.ReadBallData();
-        double[] firstRecord = SharedIPC.SharedMemory.ReadLaunchData();
     }
 
     // 读取击球参数

@@ -80,37 +80,27 @@ public class SensorPhysic : MonoBehaviour, ICallback
 
     public virtual void Input_x(string x)
     {
-        float temp = 0;
-        float.TryParse(x, out temp);
-        m_edit_x = temp;
+        float.TryParse(x, out m_edit_x);
         Debug.Log(m_edit_x);
     }
 
     public virtual void Input_y(string y)
     {
-        float temp = 0;
-        float.TryParse(y, out temp);
-        m_edit_y = temp;
+        float.TryParse(y, out m_edit_y);
     }
     public virtual void Input_z(string z)
     {
-        float temp = 0;
-        float.TryParse(z, out temp);
-        m_edit_z = temp;
+        float.TryParse(z, out m_edit_z);
     }
 
     public virtual void Input_bSpin(string spin)
     {
-        float temp = 0;
-        float.TryParse(spin, out temp);
-        m_edit_bSpin = temp;
+        float.TryParse(spin, out m_edit_bSpin);
     }
 
     public virtual void Input_sSpin(string spin)
     {
-        float temp = 0;
-        float.TryParse(spin, out temp);
-        m_edit_sSpin = temp;
+        float.TryParse(spin, out m_edit_sSpin);
     }
     public virtual void Btn_Launch()
     {

@@ -198,8 +198,7 @@ public class ShortGameMgr : GolfMgr,ICallback
 
     public void ApplyAllPhysics()
     {
-        st_Physic pyscis = PhysicConfig.GetPhysics();
-        ApplyPhysics(pyscis);
+        ApplyPhysics(PhysicConfig.GetPhysics());
     }
     public void CallBack()
     {
@@ -210,12 +209,7 @@ public class ShortGameMgr : GolfMgr,ICallback
     IEnumerator CameraWalking()
     {
         yield return null;
-        float Height = m_sBall.simulate_high;
-        float Height_Time = m_sBall.simulate_htime;
-        float carry_time = m_sBall.simulate_ctime;
-        float roll_time = m_sBall.simulate_stime;
         Vector3 StoppingPoint = m_sBall.simulate_stoppingPoint;
-        Vector3 carry_dist = m_sBall.simulate_carry;
 
 
 
@@ -286,16 +280,13 @@ public class ShortGameMgr : GolfMgr,ICallback
             wait_time = 2f;
 
         yield return new WaitForSeconds(wait_time);
-        Vector3 ballpos = m_ball.transform.position;
         /// 공이 홀인시
         if (m_ball.HoleIn)
         {
-            Vector3 start_pos = m_startPos;
             yield return new WaitForSeconds(1f);
         }
 
         /// 공 원위치 
-        Vector3 start_pos_ = m_startPos;
 
 
         CinemachinManager.Instance.Return_Cam();
@@ -315,7 +306,6 @@ public class ShortGameMgr : GolfMgr,ICallback
                 int line_num = 0;
                 char[] trimChars = new char[] { ' ', '\t' };
                 read_data[line_num] = read_data[line_num].Trim(trimChars);
-                string[] parse = read_data[line_num].Split(':');
 
 
                 line_num++;

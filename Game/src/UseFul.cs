@@ -327,7 +327,7 @@ public class UseFul
         // negative to its left.
         Vector3 dirV3 = A.transform.InverseTransformPoint(B.transform.position);
 
-        return (dirV3.x > 0.0f ? dirV3.x : dirV3.x);
+        return dirV3.x;
     }
 
 
@@ -344,7 +344,7 @@ public class UseFul
         // line up with the origin.
         Vector3 dirV3 = Vector3.Cross(A.position.normalized, B.position.normalized);
 
-        return (dirV3.y > 0.0f ? dirV3.y : dirV3.y);
+        return dirV3.y;
     }
 
 

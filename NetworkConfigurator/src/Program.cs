@@ -40,7 +40,7 @@ namespace NetworkConfigurator
 
                 MainLogger.Instance.Info($"[NetworkConfig] Finished. ExitCode = {exitCode}");
                 Console.WriteLine($"[✓] Done. Exit={exitCode}");
-                return exitCode == 0 ? 0 : exitCode;
+                return exitCode;
             }
             catch (Exception ex)
             {
