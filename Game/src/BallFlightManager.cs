@@ -14,7 +14,7 @@ public class BallFlightManager : Singleton<BallFlightManager>
     const double TEEHEIGHT = 0.045000;
 
     /* 중력 가속도 */
-    const double GRAVITY_CONSTANT = 9.8065999999999995;
+    const double GRAVITY_CONSTANT = 9.8066;
 
     /* ball properties */
     /* 공 반경 */

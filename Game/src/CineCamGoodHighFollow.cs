@@ -48,7 +48,7 @@ public class CineCamGoodHighFollow : CineCamBase
                 new Vector3(0.0f, 1.7f, -1.45f), time);
 
             composer.m_TrackedObjectOffset = Vector3.Lerp(composer.m_TrackedObjectOffset,
-                new Vector3(0.0f, 0.0f, 0.0f), time);
+                Vector3.zero, time);
         }
     }
 }

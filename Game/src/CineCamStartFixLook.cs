@@ -17,7 +17,7 @@ public class CineCamStartFixLook : CineCamBase
 
         Vector3 ballPos = ball.position;
         Vector3 backVec = -ball.forward * 2.0f;
-        Vector3 yVec = Vector3.up * 1.0f;
+        Vector3 yVec = Vector3.up;
         Vector3 newPos = ballPos + backVec + yVec;
         m_vCam.transform.position = newPos;
         m_CineBrain.m_DefaultBlend = new CinemachineBlendDefinition(CinemachineBlendDefinition.Style.Cut, 0.0f);

@@ -42,7 +42,7 @@ public class EffectManager : Singleton<EffectManager>
             yield return null;
         }
 
-        go.transform.localScale = new Vector3(0, 0, 0);
+        go.transform.localScale = Vector3.zero;
     }
 
     public void ShowCollion(Vector3 v, E_PARTICLECOLLISION e, float Scale = 1.0f)

@@ -61,7 +61,7 @@ public class GreenHeightCamera : MonoBehaviour
         // the flat ball-to-hole direction, so the direction of play points to the top of the
         // image.
         transform.position = _makeHole.transform.position + new Vector3(0, 5, 0);
-        transform.rotation = Quaternion.LookRotation(new Vector3(0, -1, 0), to.normalized);
+        transform.rotation = Quaternion.LookRotation(Vector3.down, to.normalized);
 
         // An empty replacement tag makes every object render with the shader.
         camera.RenderWithShader(shader, "");

@@ -252,7 +252,7 @@ public class MakeHole : MonoBehaviour
             // Casts straight down from 120 units above and moves to the first listed Green-layer
             // hit other than the cup; RaycastAll does not sort its hits. The return skips the flag
             // until the next frame.
-            RaycastHit[] hits = Physics.RaycastAll(transform.position + new Vector3(0, 120f, 0), new Vector3(0, -1, 0));
+            RaycastHit[] hits = Physics.RaycastAll(transform.position + new Vector3(0, 120f, 0), Vector3.down);
             foreach (RaycastHit hit in hits)
             {
                 if (hit.transform.gameObject == gameObject) continue;
@@ -312,7 +312,7 @@ public class MakeHole : MonoBehaviour
             // The ray starts 15 units above the vertex's original world position and runs down to 1
             // unit below it. The nearest hit that is not the cup sets the local height, and with no
             // hit the height stays at 0.
-            RaycastHit[] hits = Physics.RaycastAll(transform.localToWorldMatrix.MultiplyPoint(source) + new Vector3(0, 15f, 0), new Vector3(0, -1, 0), 16f);
+            RaycastHit[] hits = Physics.RaycastAll(transform.localToWorldMatrix.MultiplyPoint(source) + new Vector3(0, 15f, 0), Vector3.down, 16f);
             var minDistance = 1e8f;
             for (int j = 0; j < hits.Length; j++)
             {

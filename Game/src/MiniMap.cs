@@ -23,7 +23,7 @@ public class MiniMap : MonoBehaviour, IPointerClickHandler
     // 处理点击事件
     public void OnPointerClick(PointerEventData eventData)
     {
-        Vector2 localClick = new Vector2(0, 0);
+        Vector2 localClick = Vector2.zero;
         // 将屏幕坐标转换为UI坐标
         bool ret = RectTransformUtility.ScreenPointToLocalPointInRectangle(GetComponent<RawImage>().rectTransform,
          eventData.pressPosition, eventData.pressEventCamera, out localClick);
