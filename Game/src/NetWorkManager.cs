@@ -49,7 +49,7 @@ public class NetWorkManager : MonoBehaviour
         m_disconnect = false;
         using (NetworkStream stream = client.GetStream())
         {
-            // Step 4. Receive
+            // Receive
             // 1024 = socket buffer size
             while (true)
             {
