@@ -39,7 +39,7 @@ namespace Tests
             data.FaceAngle = -1.5;
             data.selectClub = 3;
             for (int i = 0; i < 6; i++)
-                data.luanchData[i] = i + 0.5;
+                data.launchData[i] = i + 0.5;
             for (int i = 0; i < 9; i++)
                 data.ballPosition[i] = i + 1;
             LaunchMonitor.WriteBlock(ref data);

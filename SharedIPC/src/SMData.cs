@@ -12,7 +12,7 @@ namespace SharedIPC
         [FieldOffset(1)] public byte isExit;
         [FieldOffset(2)] public byte selectClub;
         [FieldOffset(3)] public int carryIndx;
-        [FieldOffset(7)] [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)] public fixed double luanchData[6]; // 8 * 6 (48 byte)
+        [FieldOffset(7)] [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)] public fixed double launchData[6]; // 8 * 6 (48 byte)
         [FieldOffset(55)] [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6600)] public fixed double ballPosition[6600]; // 8 * 6600 (52800 byte)
         [FieldOffset(52800 + 55)] public byte isReadyForNextState;
         [FieldOffset(52801 + 55)] public fixed byte padding1[2]; // 패딩 2바이트

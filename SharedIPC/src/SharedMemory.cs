@@ -344,7 +344,7 @@ namespace SharedIPC
         }
 
         /// <summary>
-        /// luanchData in E_LAUNCHDATA order, then FaceAngle
+        /// launchData in E_LAUNCHDATA order, then FaceAngle
         /// </summary>
         public static unsafe double[] ReadLaunchData()
         {
@@ -354,7 +354,7 @@ namespace SharedIPC
                 double[] result = new double[7];
                 for (int i = 0; i < 6; i++)
                 {
-                    result[i] = data.luanchData[i];
+                    result[i] = data.launchData[i];
                 }
                 result[6] = data.FaceAngle;
                 return result;
@@ -375,15 +375,15 @@ namespace SharedIPC
         // 2D
         private static double[] TwoToOne(double[,] arr)
         {
-            int cols2D = arr.GetLength(0);
-            int rows2D = arr.GetLength(1);
-            double[] arr1D = new double[cols2D * rows2D];
+            int rows2D = arr.GetLength(0);
+            int cols2D = arr.GetLength(1);
+            double[] arr1D = new double[rows2D * cols2D];
 
-            for (int i = 0; i < cols2D; i++)
+            for (int i = 0; i < rows2D; i++)
             {
-                for (int j = 0; j < rows2D; j++)
+                for (int j = 0; j < cols2D; j++)
                 {
-                    arr1D[i * rows2D + j] = arr[i, j];
+                    arr1D[i * cols2D + j] = arr[i, j];
                 }
             }
 

@@ -58,7 +58,7 @@ public static class LaunchMonitor
             int count = Math.Min(flight.GetTrajectoryCount(), MAX_ROWS);
             ReadBlock(out SMData data);
             double[] launch = { direction, angle, speed, sideSpin, backSpin, 0 };
-            for (int i = 0; i < launch.Length; i++) data.luanchData[i] = launch[i];
+            for (int i = 0; i < launch.Length; i++) data.launchData[i] = launch[i];
             for (int i = 0; i < 6600; i++) data.ballPosition[i] = 0;
             for (int i = 0; i < count; i++)
             {

@@ -30,9 +30,9 @@ namespace NetworkConfigurator.Services
 
             // VTrack Driver 권장 MTU
             string intf = networkInterface.Name;
-            string arg2 = $@"interface ipv4 set subinterface ""{intf}"" mtu=9000 store=persistent";
-            string arg3 = $@"interface ip set address name=""{intf}"" static 172.16.1.100 255.255.255.0 none";
-            string arg4 = $@"interface ip set dns name=""{intf}"" source=none";
+            string mtuArgs = $@"interface ipv4 set subinterface ""{intf}"" mtu=9000 store=persistent";
+            string addressArgs = $@"interface ip set address name=""{intf}"" static 172.16.1.100 255.255.255.0 none";
+            string dnsArgs = $@"interface ip set dns name=""{intf}"" source=none";
 
             try
             {
@@ -44,8 +44,8 @@ namespace NetworkConfigurator.Services
                 NicPowerController.WaitReady(networkInterface.Name);
 
                 //3) MTU 9000 (Hyper-V Default Switch 대응)
-                var (exitCode, stdout, stderr) = ArgsHelper.RunNetshExtended(arg2);
-                ArgsHelper.LogNetshResult("MTU", arg2, exitCode, stdout, stderr);
+                var (exitCode, stdout, stderr) = ArgsHelper.RunNetshExtended(mtuArgs);
+                ArgsHelper.LogNetshResult("MTU", mtuArgs, exitCode, stdout, stderr);
                 if (exitCode != 0 || string.IsNullOrWhiteSpace(stdout))
                 {
                     Singleton<MainLogger>.Instance.Error("[NetworkConfig] ❌ MTU 9000 is mandatory. Auto network setup aborted.");
@@ -54,16 +54,16 @@ namespace NetworkConfigurator.Services
 
 
                 //4) 고정 IP
-                (exitCode, stdout, stderr) = ArgsHelper.RunNetshExtended(arg3);
-                ArgsHelper.LogNetshResult("IP", arg3, exitCode, stdout, stderr);
+                (exitCode, stdout, stderr) = ArgsHelper.RunNetshExtended(addressArgs);
+                ArgsHelper.LogNetshResult("IP", addressArgs, exitCode, stdout, stderr);
                 if (exitCode != 0)
                 {
                     return exitCode;
                 }
 
                 //5) DNS 제거
-                (exitCode, stdout, stderr) = ArgsHelper.RunNetshExtended(arg4);
-                ArgsHelper.LogNetshResult("DNS", arg4, exitCode, stdout, stderr);
+                (exitCode, stdout, stderr) = ArgsHelper.RunNetshExtended(dnsArgs);
+                ArgsHelper.LogNetshResult("DNS", dnsArgs, exitCode, stdout, stderr);
                 if (exitCode != 0 && exitCode != 1)
                 {
                     return exitCode;
