@@ -12,7 +12,7 @@ public class UI_DrivingRange : UImgr
     private List<UI_LandingPoint> m_ListLandingPoint = new List<UI_LandingPoint>();
 
     private UI_TrajectoryPoint m_UISideView;
-    private UI_LandingPoint m_CurrectPoint;
+    private UI_LandingPoint m_CurrentPoint;
     private UI_BallFlight m_BallFlight;
     private UI_SpeedApex m_SpeedApex;
     private GameObject[] m_Club;
@@ -130,13 +130,13 @@ public class UI_DrivingRange : UImgr
     }
     private void SetNewLandingPoint()
     {
-        if (m_CurrectPoint != null)
+        if (m_CurrentPoint != null)
         {
-            m_CurrectPoint.SetPastPoint(layer_t);
+            m_CurrentPoint.SetPastPoint(layer_t);
         }
 
         GameObject goPoint = Instantiate(Resources.Load("Prefab/UI/LandingPoint") as GameObject);
-        m_CurrectPoint = goPoint.GetComponent<UI_LandingPoint>();
+        m_CurrentPoint = goPoint.GetComponent<UI_LandingPoint>();
         goPoint.SetActive(true);
         goPoint.transform.SetParent(t);
 
@@ -165,7 +165,7 @@ public class UI_DrivingRange : UImgr
         m_text[(int)E_TEXT.E_TOTAL].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.TotalDistance), dist,16, 1);
         m_text[(int)E_TEXT.E_APEX].text = UseFul.GetUnit(ClientManager.GetOptionDataTranslate(E_STRING_TO_DATA.Apex), apex, 16, 1);
 
-        m_CurrectPoint.UpdatePos(worldCamera, renderTexture, pos);
+        m_CurrentPoint.UpdatePos(worldCamera, renderTexture, pos);
     }
 
     public void ShowApaxPoint(Vector3 apex_pos, float apex, E_CAM_TYPE t)
@@ -200,8 +200,8 @@ public class UI_DrivingRange : UImgr
             return;
         }
 
-        m_CurrectPoint.SetDistance(UseFul.GetDistance(pos.x, pos.z));
-        m_ListLandingPoint.Add(m_CurrectPoint);
+        m_CurrentPoint.SetDistance(UseFul.GetDistance(pos.x, pos.z));
+        m_ListLandingPoint.Add(m_CurrentPoint);
     }   
 
     public override void SetClubName(byte v, bool IsUI = true)
