@@ -81,7 +81,7 @@ public class DrivingUI : UImgr
         Vector2 viewPos = new Vector2(screenPos.x / worldCamera.pixelWidth,
                                       screenPos.y / worldCamera.pixelHeight);  //屏幕大小 和 worldCamera.pixelWidth  worldCamera.pixelHeight 分别代表 相机的宽和高像素的值
         Vector2 texturePos = new Vector2(viewPos.x * renderTexture.width, viewPos.y * renderTexture.height);//renderTexture.width 和 renderTexture.height 是 贴图的大小，即：RenderTexture类型的分辨率作为贴图 但是贴图不能等于 世界相机大小
-        go.GetComponent<RectTransform>().anchoredPosition = new Vector2(texturePos.x, texturePos.y); //点在 贴图上的位置即直接用 UI图片坐标赋值给 贴图 ，不需要再计算图片大小（锚点）
+        go.GetComponent<RectTransform>().anchoredPosition = texturePos; //点在 贴图上的位置即直接用 UI图片坐标赋值给 贴图 ，不需要再计算图片大小（锚点）
         UI_LandingPoint uLand = go.GetComponent<UI_LandingPoint>();
         uLand.SetDistance(UseFul.GetDistance(pos.x, pos.z));
         if (m_ListLandingPoint.Count > 0)
