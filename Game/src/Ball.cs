@@ -88,9 +88,9 @@ public class Ball : MonoBehaviour
         r.AddRelativeForce(s,FoceModeTest);
         r.AddRelativeTorque(Vector3.up * ( a.z / 1000f),FoceModeTest);
 
-        Vector3 aa =  new Vector3(0 , 0 , a.z / 1000f);
+        Vector3 spin =  new Vector3(0 , 0 , a.z / 1000f);
         if(log)
-            Debug.Log("Index : " + m_land_index + " -   SetLandData:" + s + "SpinData: " + aa + " -  position:" + r.gameObject.transform.position);
+            Debug.Log("Index : " + m_land_index + " -   SetLandData:" + s + "SpinData: " + spin + " -  position:" + r.gameObject.transform.position);
 
 
     }

@@ -24,13 +24,13 @@ public class DataLoadManager : Singleton<DataLoadManager>
     // csv Read
     public Dictionary<E_LanguageText, st_language> Read(E_LANGUAGE code)
     {
-        Dictionary<E_LanguageText, st_language> temp = new Dictionary<E_LanguageText, st_language>();
+        Dictionary<E_LanguageText, st_language> table = new Dictionary<E_LanguageText, st_language>();
 
         TextAsset data = Resources.Load("Langguage/Language_" + code.ToString()) as TextAsset;
 
         string[] lines = Regex.Split(data.ToString(), LINE_SPLIT_RE);
 
-        if (lines.Length <= 1) return temp;
+        if (lines.Length <= 1) return table;
 
         for (int i = 1; i < lines.Length; i++)
         {
@@ -42,19 +42,19 @@ public class DataLoadManager : Singleton<DataLoadManager>
                 values[j] = GetVerification(values[j]);
             }
 
-            st_language TempData = new st_language();
-            E_LanguageText TempKey = (E_LanguageText)System.Enum.Parse(typeof(E_LanguageText), values[0]);
+            st_language entry = new st_language();
+            E_LanguageText key = (E_LanguageText)System.Enum.Parse(typeof(E_LanguageText), values[0]);
 
 
-            TempData.title = values[0];
-            TempData.text = values[1];
-            TempData.desc = values[2];
+            entry.title = values[0];
+            entry.text = values[1];
+            entry.desc = values[2];
 
 
-            temp.Add(TempKey, TempData);
+            table.Add(key, entry);
         }
 
-        return temp;
+        return table;
     }
 
     private string GetVerification(string str)
